@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; attaching it changes nothing.
+/// </summary>
+public class PushNotification : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// A thermal column with one cloud at its top and a tint that shows the updraft direction.
+/// </summary>
+public class SimThermal : MonoBehaviour {
+
+public float upDraftSpeed;
+public GameObject[] cloudPrefabs;
+public Color coldAir = Color.blue;
+public Color hotAir = Color.red;
+
+private float cloudScale = 0.25f;
+private int cloudRenderMax = 1;
+
+void Start () {
+	// The cloud sits at the top of the column, assuming the pivot is at its vertical center.
+	float CloudHeight = transform.localScale.y / 2 + transform.position.y;
+	for (int i = 0; i < cloudRenderMax; i++) {
+		float dx = 0;
+		float dy = 0;
+		// The int Range excludes its upper bound, so the last prefab is never picked. A single
+		// prefab gives Range(0, 0), which returns 0.
+		int ci = UnityEngine.Random.Range(0, cloudPrefabs.Length - 1);
+		GameObject goCloudPrefab = (GameObject) Instantiate(cloudPrefabs[ci],new Vector3 (transform.position.x+dx, CloudHeight, transform.position.z+dy),Quaternion.identity);
+		// The cloud is scaled uniformly from the column's x scale only.
+		goCloudPrefab.transform.localScale = new Vector3(cloudScale*transform.localScale.x,cloudScale*transform.localScale.x,cloudScale*transform.localScale.x);
+		goCloudPrefab.AddComponent(typeof(CloudBillboard));
+		goCloudPrefab.transform.parent = gameObject.transform;
+		
+		goCloudPrefab.renderer.castShadows = false;
+		goCloudPrefab.renderer.receiveShadows = false;
+		
+		goCloudPrefab.isStatic = true;		
+	}
+}
+
+void SetUpDraftSpeed(float val) { 
+	// A zero updraft removes the thermal entirely.
+	if (val == 0) {
+		Destroy(gameObject);
+		return;
+	}
+	upDraftSpeed = val;
+
+	Color col;
+	col = hotAir;
+	
+	// Sinking air is tinted cold; rising air is tinted hot.
+	if (upDraftSpeed < 0) {
+		col = coldAir;
+	}	
+	
+	col.a = 0.05f;
+	renderer.material.SetColor("_TintColor", col);
+			
+}
+
+void SetVisual(bool status) {
+	if (status) {
+		renderer.enabled = true;
+	} else {
+		renderer.enabled = false;
+	}
+}
+}
