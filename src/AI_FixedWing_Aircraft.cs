@@ -220,8 +220,7 @@ public class AI_FixedWing_Aircraft : MonoBehaviour {
 			
 			// target Tracking mode (if any)
 			if(flightPhase == FlightPhase.TargetTracking && followThis_GO_Tag != null){
-				// Vector2.Distance drops z, so this measures only the x/y separation.
-				float dist = Vector2.Distance(tTarget.position, t.position);
+				float dist = Vector3.Distance(tTarget.position, t.position);
 				if(dist > minTargetDistance){
 					targetFwdSpeed = maxFwdSpeed;
 				}

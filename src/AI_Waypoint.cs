@@ -17,7 +17,9 @@ public class AI_Waypoint : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Instance ID is cached at start; matching later compares IDs only.
-		UseForThisObjectOnly_ID = UseForThisObjectOnly.GetInstanceID();
+		if(UseForThisObjectOnly){
+			UseForThisObjectOnly_ID = UseForThisObjectOnly.GetInstanceID();
+		}
 	}
 	
 	void OnTriggerEnter(Collider other){

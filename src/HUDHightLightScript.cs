@@ -124,8 +124,8 @@ public class HUDHightLightScript : MonoBehaviour
             // Show info
             if (texture)
             {
-                // 1,852 m gives 1.00 nm; the pattern prints literal spaces around the point.
-                GUI.Label(new Rect(tx, ty + 10, 100, 100), string.Format("{0:0 . 00}nm", rng * 0.000539957f));
+                // 1,852 m gives 1.00 nm.
+                GUI.Label(new Rect(tx, ty + 10, 100, 100), string.Format("{0:0.00}nm", rng * 0.000539957f));
             }
             else
             {
@@ -135,7 +135,7 @@ public class HUDHightLightScript : MonoBehaviour
                 }
                 else if (rng > healthRange || dh == null)
                 {
-                    GUI.Label(new Rect(tx, ty + 10, 100, 100), string.Format("{0:0 . 00}nm", rng * 0.000539957f));
+                    GUI.Label(new Rect(tx, ty + 10, 100, 100), string.Format("{0:0.00}nm", rng * 0.000539957f));
                 }
                 else if (rng <= healthRange && dh != null)
                 {

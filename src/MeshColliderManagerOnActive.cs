@@ -3,11 +3,11 @@ using UnityEngine;
 public class MeshColliderManagerOnActive : MonoBehaviour {
 	
 	private void OnEnable(){
-		
+		colliderForchildren(true);
 	}
 	
 	private void OnDisable(){
-		
+		colliderForchildren(false);
 	}
 	
 	/// <summary>

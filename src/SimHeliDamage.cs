@@ -49,9 +49,8 @@ public class SimHeliDamage : MonoBehaviour {
                 BroadcastMessage("Explode");
                 isExploded = true;
 
-                // The integer Range excludes its upper bound, so this always yields 1 and takes
-                // the rotor branch.
-                int resultRandom = UnityEngine.Random.Range(1, 2);
+                // The integer Range excludes its upper bound, so 1 or 2: rotor or engine failure.
+                int resultRandom = UnityEngine.Random.Range(1, 3);
                 switch (resultRandom)
                 {
                     // A random rotor fails now and a random engine follows after 5 to 9 seconds.

@@ -19,9 +19,8 @@ void Start () {
 	for (int i = 0; i < cloudRenderMax; i++) {
 		float dx = 0;
 		float dy = 0;
-		// The int Range excludes its upper bound, so the last prefab is never picked. A single
-		// prefab gives Range(0, 0), which returns 0.
-		int ci = UnityEngine.Random.Range(0, cloudPrefabs.Length - 1);
+		// The int Range excludes its upper bound, so any prefab up to the last can be picked.
+		int ci = UnityEngine.Random.Range(0, cloudPrefabs.Length);
 		GameObject goCloudPrefab = (GameObject) Instantiate(cloudPrefabs[ci],new Vector3 (transform.position.x+dx, CloudHeight, transform.position.z+dy),Quaternion.identity);
 		// The cloud is scaled uniformly from the column's x scale only.
 		goCloudPrefab.transform.localScale = new Vector3(cloudScale*transform.localScale.x,cloudScale*transform.localScale.x,cloudScale*transform.localScale.x);

@@ -47,13 +47,12 @@ void FixedUpdate () {
 	
 		targetRPM = engineMaxRPM * aircraftControl.inputThrottle;		
 		
-		// Engine-off sets the target to 0, but the minimum clamp below still raises it to the idle
-		// RPM.
+		// Engine-off sets the target to 0; a running engine idles at least at the minimum RPM.
 		if (engineON == false) {
 			targetRPM = 0;
 		}
 		
-		if (targetRPM < engineMinRPM) {
+		else if (targetRPM < engineMinRPM) {
 			targetRPM = engineMinRPM;
 		}
 

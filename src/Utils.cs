@@ -33,6 +33,13 @@ public class Utils
 	public static string keySkipSplash				= "keySkipSplash";
 	public static string keyPlayerName				= "keyPlayerName";
 	public static string keyLastJoinedPlayer		= "keyLastJoinedPlayer";
+
+	// tags and events
+	public static string tagPlayer					= "Player";
+	public static string tagAimSpotUSA				= "aimSpotUSA";
+	public static string tagAimSpotNVA				= "aimSpotNVA";
+	public static string tagMyAircraftBody			= "MyAircraftBody";
+	public static string eventShakeCamera			= "ShakeCamera";
     /// <summary>
     /// Resource path of the aircraft prefab loaded offline, for example the glider that menuManager
     /// sets in demo mode.

@@ -89,7 +89,7 @@ public class menuManager : MonoBehaviour
         Application.LoadLevel("missions");
 	}
 
-	IEnumerator LoadMainScene(){
+	IEnumerator LoadLocationSelect(){
 		yield return new WaitForSeconds( 1.0f );
 		// Scene loaded by build index, so reordering the scenes in the build settings changes what
 		// loads here.
@@ -101,6 +101,11 @@ public class menuManager : MonoBehaviour
 
 	void OnGUI(){
 		if (showWindowPlayerName == true){
+			if (Screen.width <= 640){
+				DRAW_windowPlayerName_LOWRES();
+			}else{
+				DRAW_windowPlayerName_HIRES();
+			}
 		}
 	}
 
