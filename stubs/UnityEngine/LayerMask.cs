@@ -1,0 +1,12 @@
+// Stand-in for Unity's LayerMask (engine not available here): a bit per layer, used where an int mask is.
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		int m_Mask;
+
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
+	}
+}
