@@ -37,6 +37,9 @@ public static class AircraftPrefabs
 	public static GameObject Obj(string name, GameObject parent, float x = 0, float y = 0, float z = 0, string tag = null, int layer = -1)
 	{
 		GameObject go = Kit.Obj(name, parent, x, y, z, tag);
+		// as a child made in the editor: no turn or scale of its own under a turned or scaled parent
+		go.transform.localRotation = Quaternion.identity;
+		go.transform.localScale = Vector3.one;
 		go.layer = layer >= 0 ? layer : parent != null ? parent.layer : 0;
 		return go;
 	}
@@ -613,11 +616,11 @@ public static class AircraftPrefabs
 		hr.aircraftControl = p.ctl;
 		hr.heliEngine = engine;
 		hr.gearRatio = 0.054f;
-		// full throttle lifts about 1.35 times the weight; hover near 0.86
-		hr.liftFactor = mass * 0.0018f;
+		// full throttle lifts 1.5 times the weight; hover near 0.82
+		hr.liftFactor = mass * 0.002f;
 		hr.stablizerConst = 1;
-		hr.rollControlFactor = -mass / 10;
-		hr.pitchControlFactor = mass / 10;
+		hr.rollControlFactor = -mass / 100;
+		hr.pitchControlFactor = mass / 20;
 		hr.yawControlFactor = mass / 10;
 		GameObject hub = Obj("RotorHub", rotor);
 		hr.rotorsAnimation = Add<Animation>(hub);

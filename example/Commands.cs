@@ -13,6 +13,13 @@ public static class Commands
 	static readonly List<int> fingers = new List<int>();
 	static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
+	// A fresh start (Game.Setup): no finger down, not quitting.
+	public static void Reset()
+	{
+		fingers.Clear();
+		Quitting = false;
+	}
+
 	public static void Run(string line)
 	{
 		string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -56,7 +63,7 @@ public static class Commands
 				case "quit": Quitting = true; break;
 				case "help":
 					Print("load SCENE | wait S | tap NAME | drag NAME DX DY | release | gui TEXT | type TEXT | tilt X Y Z | axis NAME V");
-					Print("pause | resume | show NAME | screen | prefs | net off|on|drop | peer room NAME N | peer join NAME | peer leave NAME");
+					Print("pause | resume | show NAME | screen | prefs | net off|on|drop | peer room NAME N [LOCATION] | peer join NAME | peer leave NAME");
 					Print("peer spawn PREFAB SPOT [OWNER] | peer move ID X Y Z [STATE] | quit");
 					break;
 				default: Print("unknown command: " + a[0] + " (help lists them)"); break;
@@ -216,25 +223,31 @@ public static class Commands
 	{
 		switch (a[1])
 		{
-			case "room": PhotonCloud.AddRoom(a[2], int.Parse(a[3])); break;
+			case "room":
+				// A location makes it a room of that location's lobby (the version its scripts connect with); else every lobby's.
+				PhotonCloud.AddRoom(a[2], int.Parse(a[3]), 10, a.Length > 4 ? Utils.gameVersion + "_" + a[4] : null);
+				break;
 			case "join": PhotonCloud.PeerJoin(a[2]); break;
 			case "leave": PhotonCloud.PeerLeave(a[2]); break;
 			case "spawn":
 				GameObject spot = Find(a[3]);
 				if (spot == null) { Print("no active object " + a[3]); return; }
-				GameObject go = PhotonCloud.PeerSpawn(a[2], spot.transform.position, spot.transform.rotation, a.Length > 4 ? a[4] : "Peer");
+				GameObject go = PhotonCloud.PeerSpawn(a[2], spot.transform.position, spot.transform.rotation, a.Length > 4 ? a[4] : "Peer", spot.name);
 				if (go != null) Print("peer spawned " + go.name + ", view " + go.GetComponent<PhotonView>().viewID.ID);
 				break;
 			case "move":
 				int id = int.Parse(a[2]);
+				bool found = false;
 				Vector3 pos = new Vector3(F(a[3]), F(a[4]), F(a[5]));
 				foreach (Object o in Object.FindObjectsOfType(typeof(PhotonView)))
 				{
 					PhotonView v = (PhotonView)o;
 					// PlayerManagerNET reads: offset from its own position, rotation, velocity, state bits.
-					if (v.viewID.ID == id)
-						PhotonCloud.PeerState(id, pos - v.transform.position, Quaternion.identity, Vector3.zero, a.Length > 6 ? int.Parse(a[6]) : 0);
+					if (v.viewID.ID != id) continue;
+					found = true;
+					PhotonCloud.PeerState(id, pos - v.transform.position, Quaternion.identity, Vector3.zero, a.Length > 6 ? int.Parse(a[6]) : 0);
 				}
+				if (!found) Print("no view " + id);
 				break;
 		}
 	}

@@ -16,7 +16,7 @@ public static class FrontScenes
 		new[] { H19, H34 },
 		new[] { UH1D, H34, H19, A1H },
 	};
-	public static string[] Locations = { "Terrain_Zeltweg_Austria", "Terrain_Zeltweg_Austria" };
+	public static string[] Locations = { "Terrain_Zeltweg_Austria", "Terrain_River_Valley" };
 
 	// A camera tagged MainCamera that moves between the panel spots and feeds taps to TouchInput.
 	static CameraMover MakeCamera(string name, int startIndex, float[] spotsX, bool startMusic)

@@ -6,6 +6,7 @@ public static class Game
 	public static void Setup()
 	{
 		StandIn.Reset();
+		Commands.Reset();
 		StandIn.RegisterScene("menu", FrontScenes.BuildMenu);
 		StandIn.RegisterScene("missions", FrontScenes.BuildMissions);
 		StandIn.RegisterScene("main", MainScene.Build);

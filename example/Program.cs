@@ -12,9 +12,14 @@ public static class Program
 		if (string.IsNullOrEmpty(prefs))
 			prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".flightgame_prefs");
 		StandIn.PrefsFile = prefs;
+		// FLIGHT_MODE=Free plays the demo build (GameModeManager's mode in the menu scene).
+		string mode = Environment.GetEnvironmentVariable("FLIGHT_MODE");
+		if (!string.IsNullOrEmpty(mode))
+			FrontScenes.Mode = (GameModeManager.GameMode)Enum.Parse(typeof(GameModeManager.GameMode), mode, true);
 		StandIn.LoadScene(0);
 		StandIn.Step();
 		bool echo = Console.IsInputRedirected;
+		if (!echo) Console.WriteLine("Type commands, one a line (help lists them).");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
