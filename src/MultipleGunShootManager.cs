@@ -39,12 +39,12 @@ public class MultipleGunShootManager : MonoBehaviour {
 			if(alternateWeapon){
 				if(count > 0){
 					Weapons[j].BroadcastMessage("Fire");
+					count --;
 				}
 				j++;
 				if(j >= Weapons.Length){
 					j = 0;
 				}
-				count --;
 				ReplyWithDesc();
 			}else{
 				// Salvo mode fires every weapon repeat times, waiting delayTime after each shot,
