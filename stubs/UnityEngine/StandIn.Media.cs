@@ -114,7 +114,7 @@ namespace UnityEngine
                 if (c == null || !c.enabled) continue;
                 Camera.current = c;
                 foreach (GameObject g in gos)
-                    if (g != null && g.activeInHierarchy) g.SendMessage("OnWillRenderObject", SendMessageOptions.DontRequireReceiver);
+                    if (g != null && g.activeInHierarchy && (c.cullingMask & (1 << g.layer)) != 0) g.SendMessage("OnWillRenderObject", SendMessageOptions.DontRequireReceiver);
             }
             Camera.current = null;
         }
