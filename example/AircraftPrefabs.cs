@@ -10,6 +10,8 @@ public static class AircraftPrefabs
 		Ordnance = (int)GameLayers.MunitionColliders, UI = 5;
 	// What the player's gunners and HUD look for: aircraft and layers 22 and up (not buildings, ground, zones, own gear, ordnance).
 	public const int TargetMask = (1 << Aircraft) | ~((1 << 22) - 1);
+	// The ground under an aircraft: the terrain and the airbase's paving (default layer).
+	public const int GroundMask = (1 << Ground) | 1;
 	public const string AircraftPath = "MainPrefabs/Aircrafts/", TerrainPath = "Terrains/";
 
 	static GameObject bullet, rocket, bomb, napalm, explosion, smallExplosion, napalmFire, flame, smoke;
@@ -24,6 +26,10 @@ public static class AircraftPrefabs
 		foreach (string loc in FrontScenes.Locations)
 			if (Resources.Load(TerrainPath + loc) == null) Terrain(loc);
 		Textures();
+		// the room's wind, instantiated through Photon by the master's WindManagerNET (by its name)
+		GameObject wind = Kit.Prefab("WindObject");
+		Add<PhotonView>(wind);
+		Add<WindObjectNET>(wind).simWind = Add<SimWind>(wind);
 		// name, display, title, mass, gunship
 		Heli("heli_H-19_player", "1.display_h-19_prefab", "H-19 Chickasaw", 3000, false, AircraftProfile.Availability.Free, false);
 		Heli("heli_H-34_player", "2.display_h-34_prefab", "H-34 Choctaw", 3500, false, AircraftProfile.Availability.FaceBookLike, true);
@@ -315,7 +321,7 @@ public static class AircraftPrefabs
 		public string shortName;
 	}
 
-	static Parts Common(string name, string path, float mass, string shortName, float bodyY, float bodyLength, float cgZ)
+	static Parts Common(string name, string path, float mass, string shortName, float bodyY, float bodyLength, float cgZ, params float[] crash)
 	{
 		Parts p = new Parts();
 		p.shortName = shortName;
@@ -328,7 +334,7 @@ public static class AircraftPrefabs
 		p.ac = Add<SimAircraft>(p.root);
 		p.ac.myRigid = p.rb;
 		p.ac.transformCG = Obj("CG", p.root, 0, bodyY, cgZ).transform;
-		p.ac.terrainLayer = 1 << Ground;
+		p.ac.terrainLayer = GroundMask;
 		p.atm = Add<SimAtmosphere>(p.root);
 		p.atm.aircraft = p.ac;
 		p.ctl = Add<SimAircraftControl>(p.root);
@@ -349,9 +355,11 @@ public static class AircraftPrefabs
 		wind.aircraft = p.ac;
 		wind.wind = Audio(Obj("WindSound", p.root), true);
 
-		// the body: crash tolerance of the body tag (SimDamagablePart), blank model with the texture-quality managers
+		// the root's collider (tagged Player: Reload, TurnPoint) and the part that meets the ground first in a
+		// crash, tagged as the body (SimDamagablePart breaks it above 10 m/s, other parts above 100)
+		Collider rootCol = Box(p.root, 2, 2, bodyLength, bodyY);
 		GameObject body = Obj("Body", p.root, 0, 0, 0, Utils.tagMyAircraftBody);
-		Collider bodyCol = Box(body, 2, 2, bodyLength, bodyY);
+		Collider bodyCol = Box(body, crash[0], crash[1], crash[2], crash[3]);
 		p.model = Obj("Model", p.root);
 		Texture lowTex = Tex(shortName + "_body");
 		Material bodyMat = Mat(shortName + "_body", lowTex);
@@ -382,21 +390,18 @@ public static class AircraftPrefabs
 		Sphere(aim, 2, true);
 		Add<AimSpotScript>(aim).simAircraft = p.ac;
 
-		GameObject shadow = Obj("BlobShadow", p.root, 0, 5, 0);
+		GameObject shadow = Obj("BlobShadow", p.root, 0, bodyY + 3, 0);
 		shadow.transform.localEulerAngles = new Vector3(90, 0, 0);
 		ShadowManager sm = Add<ShadowManager>(shadow);
 		sm.simAircraft = p.ac;
 		sm.shadowProjector = Add<Projector>(shadow);
-		p.own = new[] { p.root.GetComponent<Collider>(), bodyCol };
+		p.own = new[] { rootCol, bodyCol };
 		return p;
 	}
 
-	// The damage part of the root; the root's own collider must exist before this.
-	static void Own(Parts p, Collider rootCol) { p.own = new[] { rootCol, p.own[1] }; }
-
 	static SimTurbineEngine Engine(Parts p, float maxRpm, float minRpm, float up, float down)
 	{
-		GameObject go = Obj("Engine", p.root, 0, 1.5f, 2);
+		GameObject go = Obj("Engine", p.root, 0, 0, 2);
 		SimTurbineEngine e = Add<SimTurbineEngine>(go);
 		e.aircraftControl = p.ctl;
 		e.useThrottle = true;
@@ -601,11 +606,10 @@ public static class AircraftPrefabs
 	static void Heli(string name, string display, string title, float mass, bool gunship, AircraftProfile.Availability av, bool locked)
 	{
 		string sn = name.Split('_')[1];
-		Parts p = Common(name, AircraftPath, mass, sn, 1.7f, 9, 0);
+		// on its skids, which take the landing: a hard one breaks them
+		Parts p = Common(name, AircraftPath, mass, sn, 1.7f, 9, 0, 2.4f, 0.5f, 4, 0.25f);
 		p.ac.bodyDragCo = 0.15f;
 		p.rb.drag = 0.15f;
-		// skids: the root's collider, tagged Player (Reload, TurnPoint)
-		Own(p, Box(p.root, 2.4f, 0.5f, 4, 0.25f));
 		SimTurbineEngine engine = Engine(p, 6000, 1000, 0.5f, 0.3f);
 
 		// main rotor: lift from engine RPM and throttle, cyclic and pedal torques, the rotor's own airfoil
@@ -638,14 +642,15 @@ public static class AircraftPrefabs
 		// tail: fin (the pedal mix) and stabiliser on flat-plate tables
 		GameObject tail = Obj("Stabilizers", p.root, 0, 1.8f, -6.5f);
 		hr.verticalStab = Airfoil(p, "Fin", tail, 0, 0.5f, 0, 1.5f, 0, 90);
-		Airfoil(p, "HStab", tail, 0, 0, 0, 1.5f, 0);
+		hr.verticalStab.isEnableGroundEffect = false;
+		Airfoil(p, "HStab", tail, 0, 0, 0, 1.5f, 0).isEnableGroundEffect = false;
 		Add<SimNACA_plate>(tail).extAirfoils = new SimAirfoil[0];
 		Audio(Obj("TailRotor", tail, 0.3f, 1, -0.5f), true);
 
 		GameObject dust = Obj("RotorDust", p.root, 0, 3, 0);
 		SimRotorDust rd = Add<SimRotorDust>(dust);
 		rd.control = p.ctl;
-		rd.terrainMask = 1 << Ground;
+		rd.terrainMask = GroundMask;
 		rd.peDustParticle = Particles(Obj("Dust", dust));
 
 		GameObject sounds = Obj("Sounds", p.root);
@@ -718,7 +723,7 @@ public static class AircraftPrefabs
 		GunTurretController gt = Add<GunTurretController>(pivot3);
 		gt.cameraMountAccelPan = cap;
 		gt.cameraMountZoomPan = zp3;
-		gt.hitLayer = (1 << Ground) | TargetMask & ~(1 << Aircraft);
+		gt.hitLayer = GroundMask | TargetMask & ~(1 << Aircraft);
 		gt.tGun = mount.transform;
 		gt.AIGunnerToDisable = ai;
 		gt.heliAP = hap;
@@ -752,33 +757,39 @@ public static class AircraftPrefabs
 	static void Plane(string name, string display, string title, string path, float mass, bool powered)
 	{
 		string sn = powered ? "A-1H" : "ASK21";
-		Parts p = Common(name, path, mass, sn, 1.8f, powered ? 8 : 7, 0.3f);
+		// on its wheels; the belly meets the ground with the gear up
+		Parts p = Common(name, path, mass, sn, -0.2f, powered ? 8 : 7, 0, 1.2f, 0.6f, 4, -1.05f);
+		// the fuselage's collider well above the belly, so the belly alone takes a crash
+		BoxCollider fuselage = (BoxCollider)p.own[0];
+		fuselage.size = new Vector3(2, 1.2f, powered ? 8 : 7);
+		fuselage.center = Vector3.zero;
 		p.ac.bodyDragCo = 0.01f;
 		p.ac.landingGearDrag_coef = 0.01f;
 		p.ac.AirbrakeDrag_coef = 0.03f;
 		p.rb.drag = 0.01f;
 		p.rb.angularDrag = 2;
-		Own(p, Box(p.root, 1.2f, 1.2f, powered ? 6 : 5, 1.9f));
-		float span = powered ? 15 : 17, area = powered ? 37 : 17;
+		float span = powered ? 15 : 17, area = powered ? 37 : 17, incidence = powered ? -3 : -2, trim = powered ? 0.3f : 0;
 		SimTurbineEngine engine = powered ? Engine(p, 2800, 400, 0.4f, 0.4f) : null;
 
-		// wings (NACA 64-215) with ailerons, tail surfaces on flat-plate tables
-		GameObject wings = Obj("Wings", p.root, 0, 1.6f, 0);
-		SimAirfoil wl = Airfoil(p, "WingL", wings, -span / 4, 0, 0, area * 0.4f, 3);
-		SimAirfoil wr = Airfoil(p, "WingR", wings, span / 4, 0, 0, area * 0.4f, 3);
+		// wings (NACA 64-215) with ailerons, tail surfaces on flat-plate tables (SimAirfoil takes alpha_trim off the angle of attack)
+		GameObject wings = Obj("Wings", p.root, 0, -0.4f, 0);
+		SimAirfoil wl = Airfoil(p, "WingL", wings, -span / 4, 0, 0, area * 0.4f, incidence);
+		SimAirfoil wr = Airfoil(p, "WingR", wings, span / 4, 0, 0, area * 0.4f, incidence);
 		p.ctl.ailLeft = Airfoil(p, "AileronL", wings, -span * 0.4f, 0, -0.5f, area * 0.1f, 0);
 		p.ctl.ailRight = Airfoil(p, "AileronR", wings, span * 0.4f, 0, -0.5f, area * 0.1f, 0);
 		Add<SimNACA_64215>(wings);
-		GameObject tail = Obj("Tail", p.root, 0, 1.9f, powered ? -6.5f : -6);
-		p.ctl.eleLeft = Airfoil(p, "ElevatorL", tail, -1.5f, 0, 0, area * 0.06f, -1.5f);
-		p.ctl.eleRight = Airfoil(p, "ElevatorR", tail, 1.5f, 0, 0, area * 0.06f, -1.5f);
-		p.ctl.rudder = Airfoil(p, "Rudder", tail, 0, 1, 0, area * 0.05f, 0, 90);
+		GameObject tail = Obj("Tail", p.root, 0, -0.1f, powered ? -6.5f : -6);
+		p.ctl.eleLeft = Airfoil(p, "ElevatorL", tail, -1.5f, 0, 0, area * 0.06f, trim);
+		p.ctl.eleRight = Airfoil(p, "ElevatorR", tail, 1.5f, 0, 0, area * 0.06f, trim);
+		p.ctl.rudder = Airfoil(p, "RudderSurface", tail, 0, 1, 0, area * 0.05f, 0, 90);
 		Add<SimNACA_plate>(tail).extAirfoils = new SimAirfoil[0];
+		// the tail stands clear of the ground's effect (it would push the tail up and sideways on the runway)
+		p.ctl.eleLeft.isEnableGroundEffect = p.ctl.eleRight.isEnableGroundEffect = p.ctl.rudder.isEnableGroundEffect = false;
 		p.ctl.flaps = new SimAirfoil[0];
-		p.ctl.bankGain = 20;
-		p.ctl.pitchGain = 20;
+		p.ctl.bankGain = 2;
+		p.ctl.pitchGain = 4;
 		p.ctl.AilInputGain = -400;
-		p.ctl.EleInputGain = -400;
+		p.ctl.EleInputGain = -1000;
 		PolarCurveModifier pc = Add<PolarCurveModifier>(p.root);
 		pc.aircraft = p.ac;
 		pc.cl_offsets = new[] { 0.3f, 0.3f, 0.25f, 0.2f, 0.15f, 0.1f, 0.05f, 0f };
@@ -790,9 +801,11 @@ public static class AircraftPrefabs
 		tq.elevatorTorqueSmooth = 5;
 
 		// landing gear on wheel colliders, each with its brake and suspension animation
-		string[] wheelNames = powered ? new[] { "GearL", "GearR", "GearTail" } : new[] { "GearMain", "GearNose", "GearTail" };
-		float[,] wheelPos = powered ? new float[,] { { -2.2f, 1.2f, 0.8f }, { 2.2f, 1.2f, 0.8f }, { 0, 1.2f, -6.5f } }
-			: new float[,] { { 0, 0.8f, 0.2f }, { 0, 0.8f, 2 }, { 0, 0.8f, -5.5f } };
+		// tricycle gear (the nose wheel keeps braking from tipping the aircraft over); the root, the height
+		// SimAircraft measures AGL from, is 2 m above the ground at rest
+		string[] wheelNames = { "GearL", "GearR", "GearNose" };
+		float track = powered ? 2.2f : 0.8f, nose = powered ? 3 : 2;
+		float[,] wheelPos = { { -track, -1.4f, -0.5f }, { track, -1.4f, -0.5f }, { 0, -1.4f, nose } };
 		string[] clips = { "susp_0", "susp_1", "susp_2" };
 		AnimationMixer mix = Mixer(p, powered, clips);
 		GameObject[] gears = new GameObject[3];
@@ -802,7 +815,7 @@ public static class AircraftPrefabs
 			WheelCollider wc = Add<WheelCollider>(w);
 			wc.radius = 0.4f;
 			wc.suspensionDistance = 0.3f;
-			wc.suspensionSpring = new JointSpring { spring = mass * 10, damper = mass, targetPosition = 0.5f };
+			wc.suspensionSpring = new JointSpring { spring = mass * 30, damper = mass * 2, targetPosition = 0.5f };
 			wc.mass = 20;
 			WheelBrake wb = Add<WheelBrake>(w);
 			wb.aircraft = p.ac;
@@ -822,8 +835,8 @@ public static class AircraftPrefabs
 		SimPlaneAutoPilot pap = Add<SimPlaneAutoPilot>(ap);
 		pap.simAircraft = p.ac;
 		pap.simAircraftControl = p.ctl;
-		Instruments(p, 2.2f, powered ? 1 : 1.5f);
-		Mounts(p, 2.4f, powered ? 0.5f : 1.2f);
+		Instruments(p, 0.2f, powered ? 1 : 1.5f);
+		Mounts(p, 0.4f, powered ? 0.5f : 1.2f);
 		GameObject weapons = Obj("Weapons", p.root);
 
 		SimPlaneDamage pd = Add<SimPlaneDamage>(p.root);
@@ -838,7 +851,7 @@ public static class AircraftPrefabs
 		if (powered)
 		{
 			// propeller: thrust on the nose, spinning blades
-			GameObject prop = Obj("Propeller", p.root, 0, 1.9f, 4.5f);
+			GameObject prop = Obj("Propeller", p.root, 0, -0.1f, 4.5f);
 			SimJetThrust jt = Add<SimJetThrust>(prop);
 			jt.atmosphere = p.atm;
 			jt.turbineEngine = engine;
@@ -883,8 +896,8 @@ public static class AircraftPrefabs
 				Gun(p, "CannonL", wings, -3, 0, 1).gameObject, Gun(p, "CannonR", wings, 3, 0, 1).gameObject);
 			GameObject rockets = GunGroup(weapons, "Rockets", "HVAR Rockets", 8, 15, true,
 				Pod(p, "RocketRailL", wings, -5, -0.3f, 0.5f).gameObject, Pod(p, "RocketRailR", wings, 5, -0.3f, 0.5f).gameObject);
-			GameObject bombs = Drops(p, weapons, "Bombs", "Mk82 Bombs", bomb, 1.0f, -1.2f, 1.2f);
-			GameObject fire = Drops(p, weapons, "Napalm", "Mk7 Napalms", napalm, 1.0f, -3.5f, 3.5f);
+			GameObject bombs = Drops(p, weapons, "Bombs", "Mk82 Bombs", bomb, -1.0f, -1.2f, 1.2f);
+			GameObject fire = Drops(p, weapons, "Napalm", "Mk7 Napalms", napalm, -1.0f, -3.5f, 3.5f);
 			Weapons(p, new[] { guns, rockets, bombs, fire }, new AIGunner[0]);
 		}
 		else

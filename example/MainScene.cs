@@ -25,7 +25,7 @@ public static class MainScene
 		Audio(env);
 
 		GameObject wind = Obj("WindManager", env, 0, 0, 0, "WindManager");
-		Add<WindManagerNET>(wind);
+		Add<WindManagerNET>(wind).windObjectPrefab = Load("WindObject");
 		Add<SimWind>(wind).windDir = SimWind.WindDirection.Calm;
 
 		TerrainLoader tl = Add<TerrainLoader>(Obj("TerrainLoader", env));
@@ -37,20 +37,20 @@ public static class MainScene
 		AutoAddMeshCollider am = Add<AutoAddMeshCollider>(airbase);
 		am.parentTransform = airbase.transform;
 		gm.terrainGameObj = airbase;
-		Part(airbase, "Runway", 0, -100, 40, 1, 1200, Ground);
-		Part(airbase, "Taxiway", 25, -400, 30, 1, 40, Ground);
-		Part(airbase, "Apron", 90, -325, 100, 1, 250, Ground);
-		Part(airbase, "Helipad", 150, -150, 30, 1, 30, Ground);
-		for (int i = 0; i < 4; i++) Part(airbase, "Hangar" + (i + 1), 175, -420 + 60 * i, 30, 10, 40, 0);
-		Part(airbase, "Tower", 60, -150, 6, 20, 6, 0);
-		for (int i = 0; i < 4; i++) Part(airbase, "Barracks" + (i + 1), -60, -360 + 30 * i, 10, 4, 20, 0);
-		Part(airbase, "FuelTank1", -60, -200, 6, 6, 6, 0);
-		Part(airbase, "FuelTank2", -60, -185, 6, 6, 6, 0);
-		Part(airbase, "Bunker1", -80, -100, 8, 3, 8, 0);
-		Part(airbase, "Bunker2", -80, -60, 8, 3, 8, 0);
-		Part(airbase, "RadarBase", 60, -100, 8, 4, 8, 0);
-		Part(airbase, "Fence1", 230, -300, 1, 2, 300, 0);
-		Part(airbase, "Fence2", -100, -300, 1, 2, 300, 0);
+		Part(airbase, "Runway", 0, -100, 40, 1, 1200, -1);
+		Part(airbase, "Taxiway", 25, -400, 30, 1, 40, -1);
+		Part(airbase, "Apron", 90, -325, 100, 1, 250, -1);
+		Part(airbase, "Helipad", 150, -150, 30, 1, 30, -1);
+		for (int i = 0; i < 4; i++) Part(airbase, "Hangar" + (i + 1), 175, -420 + 60 * i, 30, 10, 40);
+		Part(airbase, "Tower", 60, -150, 6, 20, 6);
+		for (int i = 0; i < 4; i++) Part(airbase, "Barracks" + (i + 1), -60, -360 + 30 * i, 10, 4, 20);
+		Part(airbase, "FuelTank1", -60, -200, 6, 6, 6);
+		Part(airbase, "FuelTank2", -60, -185, 6, 6, 6);
+		Part(airbase, "Bunker1", -80, -100, 8, 3, 8);
+		Part(airbase, "Bunker2", -80, -60, 8, 3, 8);
+		Part(airbase, "RadarBase", 60, -100, 8, 4, 8);
+		Part(airbase, "Fence1", 230, -300, 1, 2, 300);
+		Part(airbase, "Fence2", -100, -300, 1, 2, 300);
 		MultiPartLoader mp = Add<MultiPartLoader>(Obj("AirbaseExtras", env, 200, 0, 100));
 		mp.prefabPathAndName = "MainPrefabs/Airbase_prefabs/Hangars";
 		GameObject radar = Obj("RadarDish", env, 60, 8, -100);
@@ -71,13 +71,14 @@ public static class MainScene
 		float[,] sp = { { 0, -450, 0 }, { 60, -400, 0 }, { 100, -400, 0 }, { 150, -150, 90 } };
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject s = Obj("SpawnSpot" + (i + 1), spots, sp[i, 0], 0.3f, sp[i, 1], "spawnSpot", Zone);
+			GameObject s = Obj("SpawnSpot" + (i + 1), spots, sp[i, 0], 2.1f, sp[i, 1], "spawnSpot", Zone);
 			s.transform.eulerAngles = new Vector3(0, sp[i, 2], 0);
-			Box(s, 16, 8, 20, 4, true);
+			Box(s, 16, 8, 20, 2, true);
 			SpawnSpotScript ss = Add<SpawnSpotScript>(s);
 			if (i == 0)
 			{
 				winch = Add<SimWinchLaunch>(Obj("Winch", s));
+				winch.cableLength = 600;
 				ss.winchLauncher = winch;
 			}
 		}
@@ -258,11 +259,13 @@ public static class MainScene
 
 	static GameObject Load(string path) { return (GameObject)Resources.Load(path); }
 
-	// An airbase part: a blank box standing on the ground (its collider comes from AutoAddMeshCollider).
-	static void Part(GameObject airbase, string name, float x, float z, float sx, float sy, float sz, int layer)
+	// An airbase part on the default layer (where a crash breaks the aircraft; SimDamagablePart ignores the
+	// terrain's layer): a blank box standing on the ground, or (-1) paving with its top at ground level.
+	// Its collider comes from AutoAddMeshCollider.
+	static void Part(GameObject airbase, string name, float x, float z, float sx, float sy, float sz, int sign = 1)
 	{
-		GameObject go = Obj(name, airbase, x, 0, z, null, layer);
-		Shape(go, sx, sy, sz, layer == Ground ? -sy / 2 : sy / 2);
+		GameObject go = Obj(name, airbase, x, 0, z, null, 0);
+		Shape(go, sx, sy, sz, sign * sy / 2);
 	}
 
 	static Camera UICam(GameObject go, float depth)

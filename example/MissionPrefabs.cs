@@ -6,12 +6,13 @@ using Mode = WayPoint.WaypointMode;
 
 public static class MissionPrefabs
 {
-	// Layers as AircraftPrefabs has them: 8 ground, 13 aircraft (the player's body and aim spot, AI
-	// aircraft; AI_Waypoint's user layer), 10 the helicopter's cabin (SimTransportable), 14 IgnoreAll for
-	// trigger zones (projectiles pass them). NVA units and their aim spots are on 22, which the player's
-	// gunners and HUD look at (AircraftPrefabs.TargetMask); friends and civilians on 21, which no gunner does.
-	const int Terrain = 1 << AircraftPrefabs.Ground, LAircraft = AircraftPrefabs.Aircraft, LZone = AircraftPrefabs.Zone,
-		LTarget = 22, LFriend = (int)GameLayers.IgnoreSam, PlayerMask = 1 << LAircraft, TransportMask = 1 << AircraftPrefabs.Cabin;
+	// Layers as AircraftPrefabs has them: 8 ground, 13 the player's aircraft (its body and aim spot, what
+	// enemy gunners aim at), 10 the helicopter's cabin (SimTransportable), 14 IgnoreAll for trigger zones
+	// (projectiles pass them). NVA units and their aim spots are on 22, which the player's gunners and HUD
+	// look at (AircraftPrefabs.TargetMask); friendly AI aircraft, soldiers and civilians on 21, which no
+	// gunner does (every AI_Waypoint names its user, so AI_Waypoint's user layer 13 is not needed).
+	const int Terrain = 1 << AircraftPrefabs.Ground, LZone = AircraftPrefabs.Zone,
+		LTarget = 22, LFriend = (int)GameLayers.IgnoreSam, PlayerMask = 1 << AircraftPrefabs.Aircraft, TransportMask = 1 << AircraftPrefabs.Cabin;
 	const float USA = 1, NVA = 2;
 
 	static GameObject root, bullet, explosion, ruinVehicle, ruinBuilding, ruinAircraft;
@@ -130,8 +131,8 @@ public static class MissionPrefabs
 		g.tGun = gun.transform;
 		g.targetLayer = mask;
 		g.range = range;
-		g.minfireRate = 15;
-		g.maxfireRate = 40;
+		g.minfireRate = 25;
+		g.maxfireRate = 60;
 		return g;
 	}
 
@@ -192,7 +193,7 @@ public static class MissionPrefabs
 	static AI_FixedWing_Aircraft Plane(string name, GameObject parent, float x, float y, float z, float hdg, float speed, bool heli)
 	{
 		GameObject go = Kit.Obj(name, parent, x, y, z, "AI");
-		go.layer = LAircraft;
+		go.layer = LFriend;
 		go.transform.eulerAngles = new Vector3(0, hdg, 0);
 		CharacterController cc = go.AddComponent<CharacterController>();
 		cc.radius = 2;
@@ -222,11 +223,11 @@ public static class MissionPrefabs
 	}
 
 	// One AI_Waypoint for the aircraft user, a trigger sphere on the zone layer.
-	static AI_Waypoint AIWP(string name, GameObject parent, Vector3 local, GameObject user, GameObject notify = null)
+	static AI_Waypoint AIWP(string name, GameObject parent, Vector3 local, GameObject user, GameObject notify = null, float r = 50)
 	{
 		GameObject go = Kit.Obj(name, parent, local.x, local.y, local.z);
 		go.layer = LZone;
-		Sphere(go, 50, true);
+		Sphere(go, r, true);
 		AI_Waypoint w = go.AddComponent<AI_Waypoint>();
 		w.UseForThisObjectOnly = user;
 		w.notifyThisGO = notify;
@@ -268,9 +269,17 @@ public static class MissionPrefabs
 		return g.transform;
 	}
 
-	// Bombs hung on an AI aircraft (a kinematic body) by fixed joints; its Fire message drops them.
+	// Bombs hung on an AI aircraft (a kinematic body) by fixed joints; its Fire message drops them and
+	// fires the cannon (which also takes the Fire of later runs, when the bombs are gone).
 	static void Bombs(GameObject plane, int n)
 	{
+		GameObject cannon = Kit.Obj("Cannon", plane, 0, 0, 3);
+		SimMachineGun mg = cannon.AddComponent<SimMachineGun>();
+		mg.ownerGO = plane;
+		mg.goBullet = bullet;
+		mg.muzzleFlash = Kit.Obj("muzzleFlash", cannon, 0, 0, 1);
+		mg.mySide = USA;
+		mg.collidersToIgnore = new Collider[] { plane.GetComponent<Collider>() };
 		Rigidbody body = plane.AddComponent<Rigidbody>();
 		body.isKinematic = true;
 		body.useGravity = false;
@@ -292,8 +301,8 @@ public static class MissionPrefabs
 	static GameObject BombRun(GameObject plane, out Transform ip, out AI_Waypoint blast)
 	{
 		GameObject g = Kit.Obj("BombingWP", plane);
-		blast = AIWP("BlastPoint", g, new Vector3(0, 100, -60), plane, plane);
-		AI_Waypoint i = AIWP("InitialPoint", g, new Vector3(0, 130, -700), plane);
+		blast = AIWP("BlastPoint", g, new Vector3(0, 80, -60), plane, plane, 80);
+		AI_Waypoint i = AIWP("InitialPoint", g, new Vector3(0, 150, -1500), plane, null, 100);
 		i.nextWP = blast.transform;
 		ip = i.transform;
 		return g;
@@ -344,7 +353,7 @@ public static class MissionPrefabs
 		Gunner(escort.gameObject, -1, USA, 1 << LTarget);
 
 		GameObject traffic = Kit.Obj("Traffic_C123", root, -1500, 150, 300, "AI");
-		traffic.layer = LAircraft;
+		traffic.layer = LFriend;
 		traffic.transform.eulerAngles = new Vector3(0, 90, 0);
 		Rigidbody rb = traffic.AddComponent<Rigidbody>();
 		rb.mass = 1000;
