@@ -48,7 +48,7 @@ public static class Commands
 					break;
 				case "type": StandIn.TypeText(rest); StandIn.Step(); break;
 				case "tilt": StandIn.Tilt(new Vector3(F(a[1]), F(a[2]), F(a[3]))); break;
-				case "axis": StandIn.SetAxis(a[1], F(a[2])); break;
+				case "axis": StandIn.SetAxis(string.Join(" ", a, 1, a.Length - 2), F(a[a.Length - 1])); break;
 				case "pause": StandIn.Pause(true); break;
 				case "resume": StandIn.Pause(false); break;
 				case "show": Show(rest); break;

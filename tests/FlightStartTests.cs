@@ -119,6 +119,7 @@ public class FlightStartTests : GameTest
 		Assert.StartsWith("room_", PhotonNetwork.room.name);
 		Assert.True(PhotonNetwork.isMasterClient);
 		Assert.True(Logged("Wind at: Calm"));
+		Assert.True(((WindObjectNET)Object.FindObjectOfType(typeof(WindObjectNET))).photonView.isMine);
 		Do("wait 2.2");
 		PhotonView view = Find("FlightEnvironment").GetComponent<GameManager>().player.GetComponent<PhotonView>();
 		Assert.True(view.isMine);
@@ -137,6 +138,10 @@ public class FlightStartTests : GameTest
 		Do("wait 1.2");
 		Assert.Equal("open", PhotonNetwork.room.name);
 		Assert.False(PhotonNetwork.isMasterClient);
+		Do("wait 3");
+		Assert.Null(Player());
+		// the room's master makes the wind; its copy here starts the clearance
+		PhotonCloud.PeerSpawn("WindObject", Vector3.zero, Quaternion.identity, "peer1", (int)SimWind.WindDirection.Calm, 0f, 0f);
 		Do("wait 3");
 		Assert.NotNull(Player());
 	}
