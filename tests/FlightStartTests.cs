@@ -140,10 +140,12 @@ public class FlightStartTests : GameTest
 		Assert.False(PhotonNetwork.isMasterClient);
 		Do("wait 3");
 		Assert.Null(Player());
-		// the room's master makes the wind; its copy here starts the clearance
-		PhotonCloud.PeerSpawn("WindObject", Vector3.zero, Quaternion.identity, "peer1", (int)SimWind.WindDirection.Calm, 0f, 0f);
+		// the room's master makes the wind; its copy here starts the clearance and blows on the aircraft
+		PhotonCloud.PeerSpawn("WindObject", Vector3.zero, Quaternion.identity, "peer1", (int)SimWind.WindDirection.East, 6f, 4f);
 		Do("wait 3");
-		Assert.NotNull(Player());
+		Assert.True(Logged("Wind at: East"));
+		Vector3 wind = Player().GetComponent<SimAircraft>().vWind;
+		Assert.True(wind.x < 0 && Mathf.Abs(wind.z) < 0.01f, "wind from the east: " + wind);
 	}
 
 	[Fact]
