@@ -14,7 +14,7 @@ public static class AircraftPrefabs
 	public const int GroundMask = (1 << Ground) | 1;
 	public const string AircraftPath = "MainPrefabs/Aircrafts/", TerrainPath = "Terrains/";
 
-	static GameObject bullet, rocket, bomb, napalm, explosion, smallExplosion, napalmFire, flame, smoke;
+	static GameObject bullet, lightBullet, rocket, bomb, napalm, explosion, smallExplosion, napalmFire, flame, smoke;
 
 	public static void Register()
 	{
@@ -189,22 +189,12 @@ public static class AircraftPrefabs
 
 	static void Munitions()
 	{
-		bullet = Kit.Prefab("MainPrefabs/Weapons/Bullet");
-		bullet.layer = Ordnance;
-		Rigidbody rb = Add<Rigidbody>(bullet);
-		rb.mass = 0.1f;
-		rb.collisionDetectionMode = CollisionDetectionMode.Continuous;
-		Sphere(bullet, 0.3f, true);
-		SimBullet sb = Add<SimBullet>(bullet);
-		sb.isExplosive = false;
-		sb.splashOnTerrain = (GameObject)Resources.Load("MainPrefabs/Effects/BulletSplashTerrain");
-		sb.splashOnMetal = (GameObject)Resources.Load("MainPrefabs/Effects/BulletSplashMetal");
-		sb.splashExplosive = (GameObject)Resources.Load("MainPrefabs/Effects/BulletSplashExplosive");
-		Add<TrailRenderer>(bullet).time = 0.1f;
+		bullet = Bullet("Bullet", 7);
+		lightBullet = Bullet("BulletLight", 3);
 
 		rocket = Kit.Prefab("MainPrefabs/Weapons/Rocket");
 		rocket.layer = Ordnance;
-		rb = Add<Rigidbody>(rocket);
+		Rigidbody rb = Add<Rigidbody>(rocket);
 		rb.mass = 10;
 		rb.collisionDetectionMode = CollisionDetectionMode.Continuous;
 		Sphere(rocket, 0.5f, true);
@@ -216,6 +206,25 @@ public static class AircraftPrefabs
 
 		bomb = Bomb("Bomb", explosion, 10000, 100, 250);
 		napalm = Bomb("Napalm", napalmFire, 500, 60, 150);
+	}
+
+	// a machine-gun round (the door guns' lighter rifle round does less damage)
+	static GameObject Bullet(string name, float damage)
+	{
+		GameObject go = Kit.Prefab("MainPrefabs/Weapons/" + name);
+		go.layer = Ordnance;
+		Rigidbody rb = Add<Rigidbody>(go);
+		rb.mass = 0.1f;
+		rb.collisionDetectionMode = CollisionDetectionMode.Continuous;
+		Sphere(go, 0.3f, true);
+		SimBullet sb = Add<SimBullet>(go);
+		sb.isExplosive = false;
+		sb.damage = damage;
+		sb.splashOnTerrain = (GameObject)Resources.Load("MainPrefabs/Effects/BulletSplashTerrain");
+		sb.splashOnMetal = (GameObject)Resources.Load("MainPrefabs/Effects/BulletSplashMetal");
+		sb.splashExplosive = (GameObject)Resources.Load("MainPrefabs/Effects/BulletSplashExplosive");
+		Add<TrailRenderer>(go).time = 0.1f;
+		return go;
 	}
 
 	static GameObject Bomb(string name, GameObject blast, float damage, float radius, float mass)
@@ -309,7 +318,7 @@ public static class AircraftPrefabs
 
 	class Parts
 	{
-		public GameObject root, model, cockpit;
+		public GameObject root, model;
 		public Rigidbody rb;
 		public SimAircraft ac;
 		public SimAtmosphere atm;
@@ -318,13 +327,11 @@ public static class AircraftPrefabs
 		public SimDamagablePart dmg;
 		public SimTurbineEngine engine;
 		public Collider[] own;
-		public string shortName;
 	}
 
 	static Parts Common(string name, string path, float mass, string shortName, float bodyY, float bodyLength, float cgZ, params float[] crash)
 	{
 		Parts p = new Parts();
-		p.shortName = shortName;
 		p.root = Kit.Prefab(path + name);
 		p.root.tag = Utils.tagPlayer;
 		p.root.layer = Aircraft;
@@ -419,7 +426,7 @@ public static class AircraftPrefabs
 
 	static void Instruments(Parts p, float y, float z)
 	{
-		GameObject c = p.cockpit = Obj("Cockpit", p.root, 0.3f, y, z);
+		GameObject c = Obj("Cockpit", p.root, 0.3f, y, z);
 		ASI asi = Add<ASI>(Obj("ASI", c, -0.3f, 0, 0));
 		asi.aircraft = p.ac;
 		asi.objIndicator = Obj("Needle", asi.gameObject);
@@ -606,14 +613,15 @@ public static class AircraftPrefabs
 	static void Heli(string name, string display, string title, float mass, bool gunship, AircraftProfile.Availability av, bool locked)
 	{
 		string sn = name.Split('_')[1];
-		// on its skids, which take the landing: a hard one breaks them
-		Parts p = Common(name, AircraftPath, mass, sn, 1.7f, 9, 0, 2.4f, 0.5f, 4, 0.25f);
+		// on its skids, which take the landing: a hard one breaks them; the root (where AI gunners aim, and
+		// the height SimAircraft measures from) is the cabin's middle, 1.7 m above the ground at rest
+		Parts p = Common(name, AircraftPath, mass, sn, 0, 9, 0, 2.4f, 0.5f, 4, -1.45f);
 		p.ac.bodyDragCo = 0.15f;
 		p.rb.drag = 0.15f;
 		SimTurbineEngine engine = Engine(p, 6000, 1000, 0.5f, 0.3f);
 
 		// main rotor: lift from engine RPM and throttle, cyclic and pedal torques, the rotor's own airfoil
-		GameObject rotor = Obj("MainRotor", p.root, 0, 3.2f, 0);
+		GameObject rotor = Obj("MainRotor", p.root, 0, 1.5f, 0);
 		SimHeliRotor hr = Add<SimHeliRotor>(rotor);
 		hr.atmosphere = p.atm;
 		hr.aircraft = p.ac;
@@ -640,14 +648,14 @@ public static class AircraftPrefabs
 		Add<SimNACA_2412>(rotor);
 
 		// tail: fin (the pedal mix) and stabiliser on flat-plate tables
-		GameObject tail = Obj("Stabilizers", p.root, 0, 1.8f, -6.5f);
+		GameObject tail = Obj("Stabilizers", p.root, 0, 0.1f, -6.5f);
 		hr.verticalStab = Airfoil(p, "Fin", tail, 0, 0.5f, 0, 1.5f, 0, 90);
 		hr.verticalStab.isEnableGroundEffect = false;
 		Airfoil(p, "HStab", tail, 0, 0, 0, 1.5f, 0).isEnableGroundEffect = false;
 		Add<SimNACA_plate>(tail).extAirfoils = new SimAirfoil[0];
 		Audio(Obj("TailRotor", tail, 0.3f, 1, -0.5f), true);
 
-		GameObject dust = Obj("RotorDust", p.root, 0, 3, 0);
+		GameObject dust = Obj("RotorDust", p.root, 0, 1.3f, 0);
 		SimRotorDust rd = Add<SimRotorDust>(dust);
 		rd.control = p.ctl;
 		rd.terrainMask = GroundMask;
@@ -668,8 +676,8 @@ public static class AircraftPrefabs
 		hap.simAircraft = p.ac;
 		hap.simAircraftControl = p.ctl;
 		Mixer(p, false);
-		Instruments(p, 2.1f, 2.2f);
-		Mounts(p, 2.3f, 1.6f);
+		Instruments(p, 0.4f, 2.2f);
+		Mounts(p, 0.6f, 1.6f);
 
 		SimHeliDamage hd = Add<SimHeliDamage>(p.root);
 		hd.simDamagable = p.dmg;
@@ -679,7 +687,7 @@ public static class AircraftPrefabs
 		hd.engines = new[] { engine.gameObject };
 
 		// door gunner: an AI gunner the aim camera hands to the player (GunTurretController), the FLIR camera on its target
-		GameObject gunner = Obj("DoorGunner", p.root, 1.3f, 1.8f, 0.5f);
+		GameObject gunner = Obj("DoorGunner", p.root, 1.3f, 0.1f, 0.5f);
 		gunner.transform.localEulerAngles = new Vector3(0, 90, 0);
 		GameObject mount = Obj("DoorGunMount", gunner);
 		AIGunner ai = Add<AIGunner>(gunner);
@@ -691,6 +699,7 @@ public static class AircraftPrefabs
 		ai.minfireRate = 10;
 		ai.maxfireRate = 20;
 		SimMachineGun doorGun = Gun(p, "DoorGunBarrel", mount, 0, 0, 0.5f);
+		doorGun.goBullet = lightBullet;
 		GameObject flir = Obj("FLIRCamera", mount);
 		Camera fc = Add<Camera>(flir);
 		fc.fieldOfView = 10;
@@ -714,9 +723,9 @@ public static class AircraftPrefabs
 		if (gunship)
 		{
 			GameObject rockets = GunGroup(weapons, "Rockets", "FFAR Rockets", 14, 15, true,
-				Pod(p, "RocketPodL", p.root, -1.6f, 1.2f, 0.5f).gameObject, Pod(p, "RocketPodR", p.root, 1.6f, 1.2f, 0.5f).gameObject);
+				Pod(p, "RocketPodL", p.root, -1.6f, -0.5f, 0.5f).gameObject, Pod(p, "RocketPodR", p.root, 1.6f, -0.5f, 0.5f).gameObject);
 			GameObject guns = GunGroup(weapons, "Guns", "M60 Guns", 1000, 5, false,
-				Gun(p, "GunL", p.root, -1.5f, 1.0f, 1).gameObject, Gun(p, "GunR", p.root, 1.5f, 1.0f, 1).gameObject);
+				Gun(p, "GunL", p.root, -1.5f, -0.7f, 1).gameObject, Gun(p, "GunR", p.root, 1.5f, -0.7f, 1).gameObject);
 			wm = Weapons(p, new[] { door, rockets, guns }, new[] { ai, null, null });
 		}
 		else wm = Weapons(p, new[] { door }, new[] { ai });
@@ -730,7 +739,7 @@ public static class AircraftPrefabs
 		gt.wpManager = wm;
 
 		// troops (SimTransportable, found by soldiers on the cabin layer) and the sling-load hook
-		GameObject cabin = Obj("Cabin", p.root, 0, 1.5f, 0, null, Cabin);
+		GameObject cabin = Obj("Cabin", p.root, 0, -0.2f, 0, null, Cabin);
 		Sphere(cabin, 12, true);
 		SimTransportable st = Add<SimTransportable>(cabin);
 		st.aircraft_rig = p.rb;
@@ -738,7 +747,7 @@ public static class AircraftPrefabs
 		for (int i = 0; i < 6; i++) st.seats[i] = Obj("Seat" + i, cabin, i % 2 == 0 ? -0.6f : 0.6f, 0, 1 - i / 2).transform;
 		st.deploySpots = new Transform[3];
 		for (int i = 0; i < 3; i++) st.deploySpots[i] = Obj("Deploy" + i, cabin, 4, -1.5f, -2 + 2 * i).transform;
-		GameObject hook = Obj("Hoist", p.root, 0, -1, 0, "Hoist", Zone);
+		GameObject hook = Obj("Hoist", p.root, 0, -2.7f, 0, "Hoist", Zone);
 		Sphere(hook, 1, true);
 		Rigidbody hrb = Add<Rigidbody>(hook);
 		hrb.mass = 5;

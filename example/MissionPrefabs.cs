@@ -218,7 +218,7 @@ public static class MissionPrefabs
 		a.maxBankAngle = 50;
 		a.pitchAngularVFactor = 0.2f;
 		a.bankAngularVFactor = 1;
-		a.turnRateFactor = 0.005f;
+		a.turnRateFactor = 0.008f;
 		return a;
 	}
 
@@ -292,7 +292,7 @@ public static class MissionPrefabs
 			SimBomb sb = b.AddComponent<SimBomb>();
 			sb.Explosion_prefab = explosion;
 			sb.mySide = USA;
-			sb.damageRadius = 40;
+			sb.damageRadius = 60;
 			b.AddComponent<FixedJoint>().connectedBody = body;
 		}
 	}
@@ -301,8 +301,8 @@ public static class MissionPrefabs
 	static GameObject BombRun(GameObject plane, out Transform ip, out AI_Waypoint blast)
 	{
 		GameObject g = Kit.Obj("BombingWP", plane);
-		blast = AIWP("BlastPoint", g, new Vector3(0, 80, -60), plane, plane, 80);
-		AI_Waypoint i = AIWP("InitialPoint", g, new Vector3(0, 150, -1500), plane, null, 100);
+		blast = AIWP("BlastPoint", g, new Vector3(0, 80, -70), plane, plane, 40);
+		AI_Waypoint i = AIWP("InitialPoint", g, new Vector3(0, 150, -1500), plane, null, 150);
 		i.nextWP = blast.transform;
 		ip = i.transform;
 		return g;
@@ -526,7 +526,6 @@ public static class MissionPrefabs
 		for (int i = 0; i < 2; i++)
 		{
 			AI_FixedWing_Aircraft f = Plane("F-100D_" + i, wp, -800 + 200 * i, 250, -400 + 100 * i, 0, 60, false);
-			f.turnRateFactor = 0.004f;
 			Bombs(f.gameObject, 2);
 			AI_Bomber b = f.gameObject.AddComponent<AI_Bomber>();
 			b.AI_aircraft = f;
