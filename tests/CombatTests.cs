@@ -263,6 +263,7 @@ public class CombatTests : GameTest
 			s.radius = 15;
 			s.isTrigger = true;
 			AI_Waypoint wp = go.AddComponent<AI_Waypoint>();
+			wp.userLayer = escort.layer;
 			wp.nextWP = new GameObject("Next").transform;
 			wp.nextWP.gameObject.SetActive(false);
 			wps.Add(wp);

@@ -233,12 +233,13 @@ public class FlightModelTests : GameTest
 		SimTurbineEngine engine = heli.GetComponentInChildren<SimTurbineEngine>();
 		Do("wait 0.5");
 		Assert.Equal(engine.engineMinRPM, engine.engineRPM, 1f);
+		float ground = heli.GetComponent<SimAircraft>().altitude;
 
 		engine.gameObject.BroadcastMessage("EngineFailed");
 		Do("drag Throttle 0 200", "wait 1");
 		Assert.False(engine.engineON);
 		Assert.True(engine.engineRPM < engine.engineMinRPM * 0.85f, "spools down under full throttle: " + engine.engineRPM);
-		Assert.True(heli.GetComponent<SimAircraft>().altitude < 0.5f, "no lift-off");
+		Assert.True(heli.GetComponent<SimAircraft>().altitude < ground + 0.3f, "no lift-off");
 	}
 
 	[Fact]
