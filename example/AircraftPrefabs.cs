@@ -312,6 +312,7 @@ public static class AircraftPrefabs
 		// the airbase's extra buildings that MultiPartLoader adds at full and half texture levels
 		GameObject extra = Kit.Prefab("MainPrefabs/Airbase_prefabs/Hangars");
 		for (int i = 0; i < 3; i++) Shape(Obj("ExtraHangar" + i, extra, 40 * i, 0, 0), 20, 8, 30, 4);
+		Add<MeshColliderManagerOnActive>(extra);
 	}
 
 	// ---------- aircraft: the parts every aircraft has ----------
@@ -649,9 +650,14 @@ public static class AircraftPrefabs
 
 		// tail: fin (the pedal mix) and stabiliser on flat-plate tables
 		GameObject tail = Obj("Stabilizers", p.root, 0, 0.1f, -6.5f);
-		hr.verticalStab = Airfoil(p, "Fin", tail, 0, 0.5f, 0, 1.5f, 0, 90);
+		hr.verticalStab = Airfoil(p, "Fin", tail, 0, 0.5f, 0, 0, 0, 90);
 		hr.verticalStab.isEnableGroundEffect = false;
-		Airfoil(p, "HStab", tail, 0, 0, 0, 1.5f, 0).isEnableGroundEffect = false;
+		SimAreaCalc area = Add<SimAreaCalc>(tail);
+		area.verAirfoil = hr.verticalStab;
+		area.horAirfoil = Airfoil(p, "HStab", tail, 0, 0, 0, 0, 0);
+		area.horAirfoil.isEnableGroundEffect = false;
+		// the tail's box gives the stabiliser 2 m2 and the fin 1.5 m2
+		area.coll = Box(tail, 2, 1.5f, 1, 0, true);
 		Add<SimNACA_plate>(tail).extAirfoils = new SimAirfoil[0];
 		Audio(Obj("TailRotor", tail, 0.3f, 1, -0.5f), true);
 

@@ -83,18 +83,19 @@ public static class MissionPrefabs
 		return go;
 	}
 
-	// A ground unit of the given side: box hull, health, explosion, ruin, aim spot, snapped to the terrain.
-	static GameObject Target(string name, GameObject parent, float x, float z, float hp, float w = 4, float h = 3,
-		bool report = false, float side = NVA)
+	// An NVA ground unit: box hull, health, explosion, ruin, aim spot, snapped to the terrain; `report`
+	// sends SimDamageDestroyed up to the mission when it is destroyed.
+	static GameObject Target(string name, GameObject parent, float x, float z, float hp, float w = 4, float h = 3, bool report = false)
 	{
 		GameObject go = Kit.Obj(name, parent, x, 2, z);
 		Box(go, w, h, w * 1.5f, false).center = new Vector3(0, h / 2, 0);
-		Damagable(go, hp, report, side, h);
+		Damagable(go, hp, report, NVA, h);
 		go.AddComponent<SnapOnStart>().snapOnLayer = Terrain;
 		return go;
 	}
 
-	// Moving units get no aim spot: a tagged aim spot entering a Reach zone would complete it.
+	// Health of a unit of the given side (NVA 2, USA 1, civilians 3). Moving units get no aim spot: a
+	// tagged aim spot entering a Reach zone would complete it.
 	static void Damagable(GameObject go, float hp, bool report, float side, float h, bool aimSpot = true)
 	{
 		go.layer = LTarget;

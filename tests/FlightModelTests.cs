@@ -40,6 +40,9 @@ public class FlightModelTests : GameTest
 		SimAircraft ac = heli.GetComponent<SimAircraft>();
 		SimTurbineEngine engine = heli.GetComponentInChildren<SimTurbineEngine>();
 		SimHeliRotor rotor = heli.GetComponentInChildren<SimHeliRotor>();
+		Transform tail = heli.transform.Find("Stabilizers");
+		Assert.Equal(2f, tail.Find("HStab").GetComponent<SimAirfoil>().wingArea, 3);
+		Assert.Equal(1.5f, tail.Find("Fin").GetComponent<SimAirfoil>().wingArea, 3);
 		Do("drag Throttle 0 200", "wait 5");
 		Assert.True(engine.engineRPM > 5000, "engine spooled up: " + engine.engineRPM);
 		Assert.True(rotor.liftForce > ac.myRigid.mass * 9.81f);

@@ -357,6 +357,11 @@ public class WorldTests : GameTest
 		Assert.Equal("H-19_body_half", model.GetComponent<MultiTextureResManager>().targetMaterial.mainTexture.name);
 		Assert.Equal("ground_half", Object.FindObjectOfType<TextureResManager>().materials[0].mainTexture.name);
 		Assert.Equal(1, Tr("AirbaseExtras").childCount);
+		Transform hangars = Tr("AirbaseExtras").GetChild(0);
+		Assert.NotNull(hangars.GetChild(2).GetComponent<MeshCollider>());
+		hangars.gameObject.SetActive(false);
+		Do("wait 0.1");
+		Assert.Null(hangars.GetChild(2).GetComponent<MeshCollider>());
 		Assert.False(model.Find("HiDetail").gameObject.activeSelf);
 		Assert.NotNull(model.Find("LoDetail"));
 	}
