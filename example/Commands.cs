@@ -64,7 +64,7 @@ public static class Commands
 				case "help":
 					Print("load SCENE | wait S | tap NAME | drag NAME DX DY | release | gui TEXT | type TEXT | tilt X Y Z | axis NAME V");
 					Print("pause | resume | show NAME | screen | prefs | net off|on|drop | peer room NAME N [LOCATION] | peer join NAME | peer leave NAME");
-					Print("peer spawn PREFAB SPOT [OWNER] | peer move ID X Y Z [STATE] | quit");
+					Print("peer spawn PREFAB SPOT [OWNER [DATA...]] | peer move ID X Y Z [STATE] | quit");
 					break;
 				default: Print("unknown command: " + a[0] + " (help lists them)"); break;
 			}
@@ -232,7 +232,15 @@ public static class Commands
 			case "spawn":
 				GameObject spot = Find(a[3]);
 				if (spot == null) { Print("no active object " + a[3]); return; }
-				GameObject go = PhotonCloud.PeerSpawn(a[2], spot.transform.position, spot.transform.rotation, a.Length > 4 ? a[4] : "Peer", spot.name);
+				// Data after the owner is the instantiation data (the master's wind object: direction, max, min),
+				// else the spot's name, as PlayerManagerNET reads it.
+				object[] data = { spot.name };
+				if (a.Length > 5)
+				{
+					data = new object[a.Length - 5];
+					for (int i = 5; i < a.Length; i++) data[i - 5] = a[i].Contains(".") ? (object)F(a[i]) : int.Parse(a[i]);
+				}
+				GameObject go = PhotonCloud.PeerSpawn(a[2], spot.transform.position, spot.transform.rotation, a.Length > 4 ? a[4] : "Peer", data);
 				if (go != null) Print("peer spawned " + go.name + ", view " + go.GetComponent<PhotonView>().viewID.ID);
 				break;
 			case "move":

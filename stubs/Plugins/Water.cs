@@ -1,7 +1,7 @@
 // Stand-in for Unity's Standard Assets water (engine not available here): no drawing, each part keeps the tile and camera it was last told of.
 using UnityEngine;
 
-public class PlanarReflection : MonoBehaviour
+public abstract class WaterPart : MonoBehaviour
 {
 	public Transform lastTile;
 	public Camera lastCamera;
@@ -15,16 +15,10 @@ public class PlanarReflection : MonoBehaviour
 	}
 }
 
-public class WaterBase : MonoBehaviour
+public class PlanarReflection : WaterPart
 {
-	public Transform lastTile;
-	public Camera lastCamera;
-	public int tilesRendered;
+}
 
-	public void WaterTileBeingRendered(Transform tr, Camera currentCam)
-	{
-		lastTile = tr;
-		lastCamera = currentCam;
-		tilesRendered++;
-	}
+public class WaterBase : WaterPart
+{
 }
