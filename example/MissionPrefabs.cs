@@ -489,7 +489,7 @@ public static class MissionPrefabs
 	// flies into its area), then home. ARVN soldiers hold the bridge ends.
 	static void Mission5()
 	{
-		Mission5 m = Root<Mission5>(5);
+		Root<Mission5>(5);
 		GameObject br1 = Kit.Obj("Saigon_Bridge", root, 0, 0, 700);
 		GameObject bridge = Kit.Obj("Bridge1", br1, 0, 0.5f, 0);
 		bridge.layer = AircraftPrefabs.Ground;

@@ -44,6 +44,8 @@ public class NaviText : MonoBehaviour {
 	/// </summary>
 	public void showTexts (string[] texts) {
 		multi_texts = texts;
+		// A new queue starts at its first line, also when it replaces one still playing.
+		multi_text_counter = 0;
 		
 		int tCount = 0;
 		foreach(string t in texts){

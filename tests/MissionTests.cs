@@ -241,4 +241,15 @@ public class MissionTests : GameTest
 		Assert.False(Shown("uiControlInflightEndGame"));
 		Assert.False(PlayerPrefs.HasKey(Utils.keyMissionLock + 9));
 	}
+
+	[Fact]
+	public void ARadioQueueThatCutsIntoTheBriefingStartsAtItsFirstLine()
+	{
+		Fly("heli_H-19_player", 1);
+		Until(() => StandIn.GUIItems.Exists(i => i.Contains("This HQ")), 25);
+		Hit(player, 200, 2);
+		// the briefing's line runs out first; then the failure's first line shows
+		Until(() => StandIn.GUIItems.Exists(i => i.Contains("Player is killed.") || i.Contains("Mission failed!")), 45);
+		Assert.Contains(StandIn.GUIItems, i => i.Contains("Player is killed."));
+	}
 }
