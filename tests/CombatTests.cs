@@ -7,11 +7,9 @@ public class CombatTests : GameTest
 	// The player's start: the front end's prefs, scene "main", the start panel tapped.
 	static GameObject Fly(string aircraft, int mission)
 	{
-		PlayerPrefs.SetString(Utils.keyPlayerPrefabPathOffline, AircraftPrefabs.AircraftPath + aircraft);
-		PlayerPrefs.SetInt(Utils.keyMissionIndex, mission);
-		PlayerPrefs.SetInt(Utils.keyPlayOnline, 0);
 		PlayerPrefs.SetFloat(Utils.keyFireRateSlowFactor, 1);
-		Do("load main", "wait 4", "tap tapStart");
+		LoadMain(AircraftPrefabs.AircraftPath + aircraft, mission);
+		Do("wait 4", "tap tapStart");
 		return GameObject.FindGameObjectWithTag(Utils.tagPlayer);
 	}
 

@@ -7,10 +7,8 @@ public class FlightModelTests : GameTest
 	// Scene "main" as the front end leaves it for an offline mission: clearance, then the start panel's tap.
 	static GameObject Fly(string aircraft, int mission = 1)
 	{
-		PlayerPrefs.SetString(Utils.keyPlayerPrefabPathOffline, "MainPrefabs/Aircrafts/" + aircraft);
-		PlayerPrefs.SetInt(Utils.keyMissionIndex, mission);
-		PlayerPrefs.SetInt(Utils.keyPlayOnline, 0);
-		Do("load main", "wait 3.2", "tap tapStart");
+		LoadMain(AircraftPrefabs.AircraftPath + aircraft, mission);
+		Do("wait 3.2", "tap tapStart");
 		GameObject player = GameObject.FindGameObjectWithTag(Utils.tagPlayer);
 		Assert.NotNull(player);
 		return player;

@@ -10,10 +10,7 @@ public class FlightStartTests : GameTest
 
 	static void Offline(string aircraft)
 	{
-		PlayerPrefs.SetString(Utils.keyPlayerPrefabPathOffline, aircraft);
-		PlayerPrefs.SetInt(Utils.keyMissionIndex, 1);
-		PlayerPrefs.SetInt(Utils.keyPlayOnline, 0);
-		Do("load main");
+		LoadMain(aircraft, 1);
 	}
 
 	// As Fly online, the location select and an earlier aircraft pick leave the prefs.

@@ -31,6 +31,15 @@ public abstract class GameTest
 		}
 	}
 
+	// Scene "main" offline, with the prefs the front end leaves: the aircraft's path and the mission.
+	protected static void LoadMain(string aircraftPath, int mission)
+	{
+		PlayerPrefs.SetString(Utils.keyPlayerPrefabPathOffline, aircraftPath);
+		PlayerPrefs.SetInt(Utils.keyMissionIndex, mission);
+		PlayerPrefs.SetInt(Utils.keyPlayOnline, 0);
+		Do("load main");
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return Commands.Find(name);

@@ -20,10 +20,8 @@ public class MissionTests : GameTest
 	// The player's start: the front end's prefs, scene "main", the start panel tapped.
 	GameObject Fly(string aircraft, int mission)
 	{
-		PlayerPrefs.SetString(Utils.keyPlayerPrefabPathOffline, AircraftPrefabs.AircraftPath + aircraft);
-		PlayerPrefs.SetInt(Utils.keyMissionIndex, mission);
-		PlayerPrefs.SetInt(Utils.keyPlayOnline, 0);
-		Do("load main", "wait 4");
+		LoadMain(AircraftPrefabs.AircraftPath + aircraft, mission);
+		Do("wait 4");
 		radio = GameObject.FindGameObjectWithTag("FlightEnvironment").AddComponent<Radio>();
 		manager = Find("Mission" + mission + "(Clone)").GetComponent<MissionManager>();
 		Do("tap tapStart");

@@ -13,11 +13,9 @@ public class WorldTests : GameTest
 	static GameObject Fly(string aircraft, int textureLevel = 2)
 	{
 		Do("load menu");
-		PlayerPrefs.SetString(Utils.keyPlayerPrefabPathOffline, AircraftPrefabs.AircraftPath + aircraft);
-		PlayerPrefs.SetInt(Utils.keyMissionIndex, 1);
-		PlayerPrefs.SetInt(Utils.keyPlayOnline, 0);
 		PlayerPrefs.SetInt(Utils.keyTextureResolution, textureLevel);
-		Do("load main", "wait 4", "tap tapStart");
+		LoadMain(AircraftPrefabs.AircraftPath + aircraft, 1);
+		Do("wait 4", "tap tapStart");
 		return GameObject.FindWithTag(Utils.tagPlayer);
 	}
 
