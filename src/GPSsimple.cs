@@ -55,8 +55,9 @@ public class GPSsimple : MonoBehaviour
         if (aircraft.myRigid == null)
             return;
 
-        // Calculate track direction and angle.
-        trk = Mathf.RoundToInt(ContAngle(Vector3.forward, aircraft.myRigid.velocity, Vector3.up));
+        // Calculate track direction and angle from the horizontal velocity.
+        Vector3 v = aircraft.myRigid.velocity;
+        trk = Mathf.RoundToInt(ContAngle(Vector3.forward, new Vector3(v.x, 0, v.z), Vector3.up));
         if (trk < 0)
         {
             trk = trk + 360f;

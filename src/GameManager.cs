@@ -146,6 +146,7 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		//find empty spawn spot.
+		spawnSpot = null;
 		while (true) {
 			yield return new WaitForSeconds(1);
 			

@@ -44,6 +44,7 @@ public class InFlightPanelScript : MonoBehaviour {
 			
 			Time.timeScale = 0.0f;
 			AudioListener.pause = true;
+			FlightEnvironmentObject.BroadcastMessage("GamePause");
 			
 		}
 		
@@ -111,6 +112,7 @@ public class InFlightPanelScript : MonoBehaviour {
 		if(GUI.Button(new Rect(Screen.width - 250, Screen.height /2 - 100, 200, 100), "Resume")){
 			Time.timeScale = 1.0f;
 			AudioListener.pause = false;
+			FlightEnvironmentObject.BroadcastMessage("GameResume");
 			cameraMover.SetCurrentPos(1);
 		}
 		
@@ -132,6 +134,7 @@ public class InFlightPanelScript : MonoBehaviour {
 		if(GUI.Button(new Rect(Screen.width - 125,Screen.height /2 - 50,100,50), "Resume")){
 			Time.timeScale = 1.0f;
 			AudioListener.pause = false;
+			FlightEnvironmentObject.BroadcastMessage("GameResume");
 			cameraMover.SetCurrentPos(1);
 		}
 		

@@ -57,7 +57,9 @@ public class LocationsSelectManager : MonoBehaviour {
 				camMover.SetCurrentPos( position );
 			break;
 			case "btnFly":
-				// Drops any existing Photon connection before loading the flight scene.
+				// Stops a pending delayed connect and drops any existing Photon connection before
+				// loading the flight scene.
+				netStats.StopAllCoroutines();
 				if(PhotonNetwork.connected)
 				{
 					PhotonNetwork.Disconnect();

@@ -79,12 +79,14 @@ public class TouchReceiver : MonoBehaviour
     {
 		touchPosition=pos;
 
-		// Only the first contact records the anchor, so later touchDown calls during a hold don't
-		// move it.
+		// Only the first contact records the anchor and clears the last drag's offset, so later
+		// touchDown calls during a hold don't move it.
 		if(!down)
 		{
 			downPos=pos;
 			downOrgPos=t.position;
+			prevDx=0;
+			prevDy=0;
 			down=true;
 			
 			counter=0;// track longer hold vs tapping

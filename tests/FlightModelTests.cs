@@ -170,6 +170,8 @@ public class FlightModelTests : GameTest
 		Assert.Equal("Home", gps.textTP.text);
 		Assert.Equal(" 0.1", gps.textDist.text);
 		Assert.Equal(0, Mathf.DeltaAngle(bearing, float.Parse(gps.textBrg.text)), 3f);
+		Vector3 v = ac.myRigid.velocity;
+		Assert.Equal(0, Mathf.DeltaAngle(Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg, float.Parse(gps.textTrack.text)), 5f);
 		Assert.Matches("^00:0[1-9]$", pit.GetComponentInChildren<Chronometer>().textLCD.text);
 
 		Assert.True(Drawn("^Label: " + Mathf.Round(heli.transform.position.y * 3.28084f) + " ft$"));

@@ -247,9 +247,14 @@ public class FlightStartTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("Button: Resume", StandIn.GUIItems);
 		Assert.Contains("Button: End Game", StandIn.GUIItems);
-		Do("gui Resume");
+		Assert.Equal(RigidbodyConstraints.FreezeAll, Player().rigidbody.constraints);
+		// the app suspended while paused leaves the pause as it is
+		Do("pause", "resume", "gui Resume");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1, mover.currentIndex);
+		Assert.Equal(RigidbodyConstraints.None, Player().rigidbody.constraints);
+		Do("wait 0.5");
+		Assert.Equal(1f, Time.timeScale);
 		Do("tap tapPause", "wait 0.3", "gui End Game", "wait 0.1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("missions", Application.loadedLevelName);
@@ -280,6 +285,20 @@ public class FlightStartTests : GameTest
 		Assert.Null(Find("TakeoffClearance"));
 		Assert.Same(player, Player());
 		AssertAt(player, "SpawnSpot2");
+	}
+
+	[Fact]
+	public void RestartWithEverySpotBusyWaitsForClearanceUntilItTimesOut()
+	{
+		Offline(Heli);
+		Do("wait 3.1", "tap tapStart");
+		foreach (string spot in new[] { "SpawnSpot2", "SpawnSpot3", "SpawnSpot4" }) Parked(spot);
+		Player().SendMessage("Damage", new Vector2(500, 0));
+		Do("wait 0.2", "tap tapRestartGame", "wait 4");
+		Assert.NotNull(Find("TakeoffClearance"));
+		Do("wait 10");
+		Assert.Equal("missions", Application.loadedLevelName);
+		Assert.Equal(Utils.msgFailedToObtainClearance, PlayerPrefs.GetString(Utils.keyReturnMessage));
 	}
 
 	[Fact]

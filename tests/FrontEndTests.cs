@@ -200,11 +200,15 @@ public class FrontEndTests : GameTest
 		Assert.Equal("1 pilot online", Text("txtPilotsOnline"));
 		Do("tap btnBack");
 		AssertPanel("LocationPage0");
-		Do("tap btnNext", "wait 5", "tap btnFly");
+		// Fly before the page's delayed connect: the flight scene connects on its own and stays
+		Do("tap btnNext", "wait 1", "tap btnFly");
 		AssertPanel("LoadingPanel");
 		Do("wait 3.2");
 		Assert.Equal("Terrain_River_Valley", PlayerPrefs.GetString(Utils.keyLocationName));
 		Assert.Equal("main", Application.loadedLevelName);
+		Do("wait 3");
+		Assert.Equal("main", Application.loadedLevelName);
+		Assert.NotNull(PhotonNetwork.room);
 	}
 
 	[Fact]

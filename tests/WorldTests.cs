@@ -201,6 +201,10 @@ public class WorldTests : GameTest
 		Assert.Equal(0, moved.x, 3);
 		Assert.InRange(moved.y, 2, 3.25f);
 		Assert.InRange(throttle.output.y, 0.5f, 1);
+		// a new drag outward from the limit is held there too
+		Do("release", "drag Throttle 0 400");
+		Assert.Equal(moved.y, throttle.transform.position.y - throttle.orgPos.y, 3);
+		Assert.InRange(throttle.output.y, 0.5f, 1);
 		Do("release", "drag Throttle 0 -64");
 		Assert.Equal(moved.y - 1, throttle.transform.position.y - throttle.orgPos.y, 2);
 	}
