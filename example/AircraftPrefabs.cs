@@ -146,12 +146,13 @@ public static class AircraftPrefabs
 		return go;
 	}
 
-	static GameObject Fragment(string name)
+	// a piece whose box lies off its pivot, where ExplosionOnStart pushes from: it flies out that way
+	static GameObject Fragment(string name, Vector3 centre)
 	{
 		GameObject go = Kit.Prefab("MainPrefabs/Effects/" + name);
 		go.layer = Debris;
-		Shape(go, 0.5f, 0.5f, 0.5f);
-		Box(go, 0.5f, 0.5f, 0.5f);
+		Shape(go, 0.5f, 0.5f, 0.5f).GetComponent<MeshFilter>().sharedMesh.bounds = new Bounds(centre, Vector3.one * 0.5f);
+		Box(go, 0.5f, 0.5f, 0.5f).center = centre;
 		Add<Rigidbody>(go).mass = 20;
 		Add<ExplosionOnStart>(go);
 		return go;
@@ -170,7 +171,7 @@ public static class AircraftPrefabs
 
 	static void Effects()
 	{
-		GameObject frag1 = Fragment("Fragment1"), frag2 = Fragment("Fragment2");
+		GameObject frag1 = Fragment("Fragment1", new Vector3(0.3f, 0.3f, 0)), frag2 = Fragment("Fragment2", new Vector3(-0.3f, 0.3f, 0.2f));
 		explosion = Effect("Explosion", true, true);
 		Add<FragmentScript>(explosion).CameraPivot_prefabs = new[] { frag1, frag2, frag1 };
 		smallExplosion = Effect("ExplosionSmall", true, true);

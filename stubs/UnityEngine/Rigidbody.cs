@@ -27,16 +27,19 @@ namespace UnityEngine
 
         // pending changes until the next step: velocity, angular impulse (through the inertia), angular velocity
         internal Vector3 dv, dwI, dw, moved;
-        // set by the step from the colliders: centre of the colliders (local) and the inertia (body axes)
+        // set by the step from the colliders, or on first read before the body's first step: centre of the colliders (local) and the inertia (body axes)
         internal Vector3 autoCom, inertia = new Vector3(1f, 1f, 1f);
+        internal bool massKnown;
         bool comSet;
         Vector3 com;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public Vector3 centerOfMass { get { return comSet ? com : autoCom; } set { com = value; comSet = true; } }
+        public Vector3 centerOfMass { get { if (comSet) return com; MassKnown(); return autoCom; } set { com = value; comSet = true; } }
         public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-        public Vector3 inertiaTensor { get { return inertia; } }
+        public Vector3 inertiaTensor { get { MassKnown(); return inertia; } }
+
+        void MassKnown() { if (!massKnown) StandIn.MassProps(this); }
 
         public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass); }
         public Vector3 GetRelativePointVelocity(Vector3 relativePoint) { return GetPointVelocity(transform.TransformPoint(relativePoint)); }

@@ -195,6 +195,7 @@ namespace UnityEngine
         // Centre of mass (unless the script set one) and inertia of a box around the body's solid colliders; a unit box without any.
         static void MassProps(Rigidbody rb, List<Item> items)
         {
+            rb.massKnown = true;
             var t = rb.transform;
             Quaternion q = t.rotation, iq = Quaternion.Inverse(q);
             var p = t.position;
@@ -218,6 +219,15 @@ namespace UnityEngine
             var s = mx - mn;
             float m = rb.mass / 12f, lo = rb.mass * 1e-4f;
             rb.inertia = new Vector3(Math.Max(m * (s.y * s.y + s.z * s.z), lo), Math.Max(m * (s.x * s.x + s.z * s.z), lo), Math.Max(m * (s.x * s.x + s.y * s.y), lo));
+        }
+
+        // The same, for a body read before its first step: from its enabled colliders.
+        internal static void MassProps(Rigidbody rb)
+        {
+            var l = new List<Item>();
+            foreach (var c in rb.GetComponentsInChildren<Collider>())
+                if (c.enabled && ReferenceEquals(c.attachedRigidbody, rb)) l.Add(new Item { c = c, solid = !c.isTrigger && !(c is WheelCollider) });
+            MassProps(rb, l);
         }
 
         // Nearest hit on the mask's layers (wheels are not hit); inside = a collider the ray starts in is hit at 0.
