@@ -468,7 +468,14 @@ public static class AircraftPrefabs
 			rpm.speedTable = Table(3, 81);
 		}
 		Gmeter g = Add<Gmeter>(Obj("Gmeter", c, 0.3f, -0.2f, 0));
-		g.tweight = Obj("Weight", g.gameObject, 0, -1, 0).transform;
+		// the weight hangs from the meter's origin on a spring that its weight stretches 1 m at 1 G: its drop is the load
+		GameObject weight = Obj("Weight", g.gameObject);
+		Rigidbody wrb = Add<Rigidbody>(weight);
+		SpringJoint spring = Add<SpringJoint>(weight);
+		spring.connectedBody = p.rb;
+		spring.spring = wrb.mass * 9.81f;
+		spring.damper = 3;
+		g.tweight = weight.transform;
 		g.tNeedle = Obj("Needle", g.gameObject).transform;
 		GPSsimple gps = Add<GPSsimple>(Obj("GPS", c, 0.5f, -0.2f, 0));
 		gps.aircraft = p.ac;

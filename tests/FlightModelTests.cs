@@ -143,6 +143,9 @@ public class FlightModelTests : GameTest
 		GameObject heli = Fly("heli_H-19_player", 4);
 		SimAircraft ac = heli.GetComponent<SimAircraft>();
 		Transform pit = heli.transform.Find("Cockpit");
+		Gmeter gmeter = pit.GetComponentInChildren<Gmeter>();
+		Do("wait 2");
+		Assert.Equal(1, gmeter.GLoad, 0.1f);
 		Do("drag Throttle 0 200", "tilt 0 0.3 0", "wait 4", "drag Rudder 60 0", "wait 1");
 		Compass compass = pit.GetComponentInChildren<Compass>();
 		Assert.Equal(0, Mathf.DeltaAngle(heli.transform.eulerAngles.y, compass.tIndicator.localEulerAngles.y), 5f);
@@ -161,7 +164,7 @@ public class FlightModelTests : GameTest
 		Assert.Equal(-ac.pitchAngle, Mathf.DeltaAngle(0, pit.GetComponentInChildren<AHI_Improved>().tPitchPivot.localEulerAngles.x), 1f);
 		EngineRPM rpm = pit.GetComponentInChildren<EngineRPM>();
 		Assert.Equal(rpm.engine.engineRPM / rpm.UnitPerDash * rpm.speedTable[1], Angle(rpm.objIndicator.transform), 2f);
-		Assert.Equal(1, pit.GetComponentInChildren<Gmeter>().GLoad);
+		Assert.True(gmeter.GLoad > 1.05f, "g-meter: more than 1 G as the climb speeds up");
 		Assert.True(pit.Find("Vario/Needle").localEulerAngles.y > 10, "vario shows the climb");
 
 		GPSsimple gps = pit.GetComponentInChildren<GPSsimple>();
@@ -176,6 +179,9 @@ public class FlightModelTests : GameTest
 		Assert.True(Drawn("^Label: 100%$"), "health of a target within range");
 		Assert.True(Drawn(@"^Label: \d\.\d\dnm$"), "range of a far target");
 		Assert.Equal("Health 100%", Find("txtHealth").GetComponent<TextMesh>().text);
+
+		Do("drag Throttle 0 -400", "wait 1");
+		Assert.True(gmeter.GLoad < 0.9f, "g-meter: less than 1 G as the helicopter drops");
 	}
 
 	[Fact]

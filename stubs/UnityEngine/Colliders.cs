@@ -222,7 +222,7 @@ namespace UnityEngine
             {
                 if (comp > travel)
                 {
-                    rb.transform.position += n * (comp - travel);
+                    rb.Place(rb.transform.position + n * (comp - travel), rb.transform.rotation);
                     float vb = Vector3.Dot(rb.velocity, n);
                     if (vb < 0f) rb.velocity -= n * vb;
                     fs = Math.Max(fs, share * Physics.gravity.magnitude);

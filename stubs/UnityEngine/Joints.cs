@@ -39,8 +39,7 @@ namespace UnityEngine
             Quaternion q;
             Frame(out p, out q);
             var t = rb.transform;
-            t.rotation = q * s.rot;
-            t.position = p + q * s.pos;
+            rb.Place(p + q * s.pos, q * s.rot);
             rb.velocity = connectedBody != null ? connectedBody.GetPointVelocity(t.position) : Vector3.zero;
             rb.angularVelocity = connectedBody != null ? connectedBody.angularVelocity : Vector3.zero;
             rb.moved = Vector3.zero;
@@ -86,8 +85,8 @@ namespace UnityEngine
                 if (wb > 0f) cb.AddForceAtPosition(-f, b);
                 return;
             }
-            rb.transform.position -= n * (ex * wa / (wa + wb));
-            if (wb > 0f) cb.transform.position += n * (ex * wb / (wa + wb));
+            rb.Place(rb.transform.position - n * (ex * wa / (wa + wb)), rb.transform.rotation);
+            if (wb > 0f) cb.Place(cb.transform.position + n * (ex * wb / (wa + wb)), cb.transform.rotation);
             if (vrel <= 0f) return;
             float j = vrel / (wa + wb);
             rb.velocity -= n * (j * wa);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Rigidbody (engine not available here): state and force accumulation; StandIn.Physics integrates it each fixed step.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -121,10 +122,20 @@ namespace UnityEngine
                 q1 = Quaternion.AngleAxis(a * Mathf.Rad2Deg, angularVelocity.normalized) * q0;
                 float n = (float)Math.Sqrt(q1.x * q1.x + q1.y * q1.y + q1.z * q1.z + q1.w * q1.w);
                 q1 = new Quaternion(q1.x / n, q1.y / n, q1.z / n, q1.w / n);
-                t.rotation = q1;
             }
             moved = velocity * dt;
-            if (a > 1e-7f || moved.sqrMagnitude > 0f) t.position = c0 + moved - q1 * (Quaternion.Inverse(q0) * (c0 - p0));
+            if (a > 1e-7f || moved.sqrMagnitude > 0f) Place(c0 + moved - q1 * (Quaternion.Inverse(q0) * (c0 - p0)), q1);
+        }
+
+        // A move by the physics: as in Unity, it does not carry the non-kinematic bodies below this one (their own physics places them).
+        internal void Place(Vector3 p, Quaternion q)
+        {
+            var t = transform;
+            var below = StandIn.looseBodies.FindAll(b => !ReferenceEquals(b, this) && b.transform.IsChildOf(t));
+            var poses = below.ConvertAll(b => new KeyValuePair<Vector3, Quaternion>(b.transform.position, b.transform.rotation));
+            t.rotation = q;
+            t.position = p;
+            for (int i = 0; i < below.Count; i++) { below[i].transform.rotation = poses[i].Value; below[i].transform.position = poses[i].Key; }
         }
     }
 }

@@ -15,6 +15,8 @@ namespace UnityEngine
         static HashSet<long> contactPairs = new HashSet<long>();
         static Dictionary<long, Collider[]> triggerPairs = new Dictionary<long, Collider[]>();
         static Dictionary<Joint, JointState> jointStates = new Dictionary<Joint, JointState>();
+        // this step's non-kinematic bodies that have a parent: Rigidbody.Place leaves them where they are
+        internal static List<Rigidbody> looseBodies = new List<Rigidbody>();
 
         static partial void ResetPhysics()
         {
@@ -61,6 +63,8 @@ namespace UnityEngine
                 l.Add(it);
             }
             var bodies = Object.FindObjectsOfType(typeof(Rigidbody));
+            looseBodies.Clear();
+            foreach (Rigidbody rb in bodies) if (!rb.isKinematic && rb.transform.parent != null) looseBodies.Add(rb);
             foreach (Rigidbody rb in bodies) { List<Item> l; byBody.TryGetValue(rb, out l); MassProps(rb, l); }
             foreach (var it in items)
             {
@@ -188,7 +192,7 @@ namespace UnityEngine
 
         static void Shift(Rigidbody rb, Vector3 delta, Dictionary<Rigidbody, List<Item>> byBody)
         {
-            rb.transform.position += delta;
+            rb.Place(rb.transform.position + delta, rb.transform.rotation);
             foreach (var it in byBody[rb]) it.s.c += delta;
         }
 
