@@ -100,6 +100,9 @@ namespace UnityEngine
             }
             foreach (var it in items) { var cc = it.c as CharacterController; if (cc != null) cc.moved = Vector3.zero; }
 
+            // each body's velocity before this step's contacts: every contact of the step reports it, though an earlier one may have stopped the body
+            var before = new Dictionary<Rigidbody, Vector3>();
+            foreach (Rigidbody rb in bodies) before[rb] = rb.velocity;
             var events = new List<Action>();
             var contacts = new HashSet<long>();
             var touching = new HashSet<Rigidbody>();
@@ -121,11 +124,14 @@ namespace UnityEngine
                     if (!contactPairs.Contains(key))
                     {
                         Collider ca = A.c, cb = B.c;
+                        Vector3 ua, ub;
+                        if (A.rb == null || !before.TryGetValue(A.rb, out ua)) ua = va;
+                        if (B.rb == null || !before.TryGetValue(B.rb, out ub)) ub = vb;
                         var p = (Vector3.Max(A.s.min, B.s.min) + Vector3.Min(A.s.max, B.s.max)) * 0.5f;
                         events.Add(() =>
                         {
-                            Send(ca, "OnCollisionEnter", new Collision { collider = cb, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = p, normal = n, thisCollider = ca, otherCollider = cb } } });
-                            Send(cb, "OnCollisionEnter", new Collision { collider = ca, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = p, normal = -n, thisCollider = cb, otherCollider = ca } } });
+                            Send(ca, "OnCollisionEnter", new Collision { collider = cb, relativeVelocity = ub - ua, contacts = new[] { new ContactPoint { point = p, normal = n, thisCollider = ca, otherCollider = cb } } });
+                            Send(cb, "OnCollisionEnter", new Collision { collider = ca, relativeVelocity = ua - ub, contacts = new[] { new ContactPoint { point = p, normal = -n, thisCollider = cb, otherCollider = ca } } });
                         });
                     }
                     float wa = A.dyn ? 1f / A.rb.mass : 0f, wb = B.dyn ? 1f / B.rb.mass : 0f, w = wa + wb;
