@@ -1,5 +1,6 @@
 // Stand-in for Unity's Rigidbody (engine not available here): state and force accumulation; StandIn.Physics integrates it each fixed step.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -27,16 +28,19 @@ namespace UnityEngine
 
         // pending changes until the next step: velocity, angular impulse (through the inertia), angular velocity
         internal Vector3 dv, dwI, dw, moved;
-        // set by the step from the colliders: centre of the colliders (local) and the inertia (body axes)
+        // set by the step from the colliders, or on first read before the body's first step: centre of the colliders (local) and the inertia (body axes)
         internal Vector3 autoCom, inertia = new Vector3(1f, 1f, 1f);
+        internal bool massKnown;
         bool comSet;
         Vector3 com;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public Vector3 centerOfMass { get { return comSet ? com : autoCom; } set { com = value; comSet = true; } }
+        public Vector3 centerOfMass { get { if (comSet) return com; MassKnown(); return autoCom; } set { com = value; comSet = true; } }
         public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-        public Vector3 inertiaTensor { get { return inertia; } }
+        public Vector3 inertiaTensor { get { MassKnown(); return inertia; } }
+
+        void MassKnown() { if (!massKnown) StandIn.MassProps(this); }
 
         public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass); }
         public Vector3 GetRelativePointVelocity(Vector3 relativePoint) { return GetPointVelocity(transform.TransformPoint(relativePoint)); }
@@ -118,10 +122,20 @@ namespace UnityEngine
                 q1 = Quaternion.AngleAxis(a * Mathf.Rad2Deg, angularVelocity.normalized) * q0;
                 float n = (float)Math.Sqrt(q1.x * q1.x + q1.y * q1.y + q1.z * q1.z + q1.w * q1.w);
                 q1 = new Quaternion(q1.x / n, q1.y / n, q1.z / n, q1.w / n);
-                t.rotation = q1;
             }
             moved = velocity * dt;
-            if (a > 1e-7f || moved.sqrMagnitude > 0f) t.position = c0 + moved - q1 * (Quaternion.Inverse(q0) * (c0 - p0));
+            if (a > 1e-7f || moved.sqrMagnitude > 0f) Place(c0 + moved - q1 * (Quaternion.Inverse(q0) * (c0 - p0)), q1);
+        }
+
+        // A move by the physics: as in Unity, it does not carry the non-kinematic bodies below this one (their own physics places them).
+        internal void Place(Vector3 p, Quaternion q)
+        {
+            var t = transform;
+            var below = StandIn.looseBodies.FindAll(b => !ReferenceEquals(b, this) && b.transform.IsChildOf(t));
+            var poses = below.ConvertAll(b => new KeyValuePair<Vector3, Quaternion>(b.transform.position, b.transform.rotation));
+            t.rotation = q;
+            t.position = p;
+            for (int i = 0; i < below.Count; i++) { below[i].transform.rotation = poses[i].Value; below[i].transform.position = poses[i].Key; }
         }
     }
 }

@@ -15,6 +15,8 @@ namespace UnityEngine
         static HashSet<long> contactPairs = new HashSet<long>();
         static Dictionary<long, Collider[]> triggerPairs = new Dictionary<long, Collider[]>();
         static Dictionary<Joint, JointState> jointStates = new Dictionary<Joint, JointState>();
+        // this step's non-kinematic bodies that have a parent: Rigidbody.Place leaves them where they are
+        internal static List<Rigidbody> looseBodies = new List<Rigidbody>();
 
         static partial void ResetPhysics()
         {
@@ -61,6 +63,8 @@ namespace UnityEngine
                 l.Add(it);
             }
             var bodies = Object.FindObjectsOfType(typeof(Rigidbody));
+            looseBodies.Clear();
+            foreach (Rigidbody rb in bodies) if (!rb.isKinematic && rb.transform.parent != null) looseBodies.Add(rb);
             foreach (Rigidbody rb in bodies) { List<Item> l; byBody.TryGetValue(rb, out l); MassProps(rb, l); }
             foreach (var it in items)
             {
@@ -96,6 +100,9 @@ namespace UnityEngine
             }
             foreach (var it in items) { var cc = it.c as CharacterController; if (cc != null) cc.moved = Vector3.zero; }
 
+            // each body's velocity before this step's contacts: every contact of the step reports it, though an earlier one may have stopped the body
+            var before = new Dictionary<Rigidbody, Vector3>();
+            foreach (Rigidbody rb in bodies) before[rb] = rb.velocity;
             var events = new List<Action>();
             var contacts = new HashSet<long>();
             var touching = new HashSet<Rigidbody>();
@@ -117,11 +124,14 @@ namespace UnityEngine
                     if (!contactPairs.Contains(key))
                     {
                         Collider ca = A.c, cb = B.c;
+                        Vector3 ua, ub;
+                        if (A.rb == null || !before.TryGetValue(A.rb, out ua)) ua = va;
+                        if (B.rb == null || !before.TryGetValue(B.rb, out ub)) ub = vb;
                         var p = (Vector3.Max(A.s.min, B.s.min) + Vector3.Min(A.s.max, B.s.max)) * 0.5f;
                         events.Add(() =>
                         {
-                            Send(ca, "OnCollisionEnter", new Collision { collider = cb, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = p, normal = n, thisCollider = ca, otherCollider = cb } } });
-                            Send(cb, "OnCollisionEnter", new Collision { collider = ca, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = p, normal = -n, thisCollider = cb, otherCollider = ca } } });
+                            Send(ca, "OnCollisionEnter", new Collision { collider = cb, relativeVelocity = ub - ua, contacts = new[] { new ContactPoint { point = p, normal = n, thisCollider = ca, otherCollider = cb } } });
+                            Send(cb, "OnCollisionEnter", new Collision { collider = ca, relativeVelocity = ua - ub, contacts = new[] { new ContactPoint { point = p, normal = -n, thisCollider = cb, otherCollider = ca } } });
                         });
                     }
                     float wa = A.dyn ? 1f / A.rb.mass : 0f, wb = B.dyn ? 1f / B.rb.mass : 0f, w = wa + wb;
@@ -188,13 +198,14 @@ namespace UnityEngine
 
         static void Shift(Rigidbody rb, Vector3 delta, Dictionary<Rigidbody, List<Item>> byBody)
         {
-            rb.transform.position += delta;
+            rb.Place(rb.transform.position + delta, rb.transform.rotation);
             foreach (var it in byBody[rb]) it.s.c += delta;
         }
 
         // Centre of mass (unless the script set one) and inertia of a box around the body's solid colliders; a unit box without any.
         static void MassProps(Rigidbody rb, List<Item> items)
         {
+            rb.massKnown = true;
             var t = rb.transform;
             Quaternion q = t.rotation, iq = Quaternion.Inverse(q);
             var p = t.position;
@@ -218,6 +229,15 @@ namespace UnityEngine
             var s = mx - mn;
             float m = rb.mass / 12f, lo = rb.mass * 1e-4f;
             rb.inertia = new Vector3(Math.Max(m * (s.y * s.y + s.z * s.z), lo), Math.Max(m * (s.x * s.x + s.z * s.z), lo), Math.Max(m * (s.x * s.x + s.y * s.y), lo));
+        }
+
+        // The same, for a body read before its first step: from its enabled colliders.
+        internal static void MassProps(Rigidbody rb)
+        {
+            var l = new List<Item>();
+            foreach (var c in rb.GetComponentsInChildren<Collider>())
+                if (c.enabled && ReferenceEquals(c.attachedRigidbody, rb)) l.Add(new Item { c = c, solid = !c.isTrigger && !(c is WheelCollider) });
+            MassProps(rb, l);
         }
 
         // Nearest hit on the mask's layers (wheels are not hit); inside = a collider the ray starts in is hit at 0.
