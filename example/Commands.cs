@@ -136,6 +136,8 @@ public static class Commands
 	{
 		GameObject go = Find(name);
 		if (go == null) { Print("no active object " + name); return; }
+		// A finger reaches only what is on screen (as `screen` lists it).
+		if (!OnScreen(go)) { Print(name + " is not on screen"); return; }
 		int id = Finger();
 		StandIn.TouchDown(id, StandIn.ScreenPoint(go));
 		StandIn.Step();

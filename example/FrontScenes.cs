@@ -89,7 +89,9 @@ public static class FrontScenes
 		GameObject bg = Button("backGround", splash, 0, 0, splash);
 		bg.transform.localPosition = new Vector3(0, 0, 1);
 		bg.GetComponent<BoxCollider>().size = new Vector3(18, 12, 0.2f);
-		sm.returnMessage = Text("ReturnMessage", splash, 0, -3);
+		// On the camera, in front of it: a return that stores a message also skips to the menu panel.
+		sm.returnMessage = Text("ReturnMessage", mover.gameObject, 0, -3);
+		sm.returnMessage.transform.localPosition = new Vector3(0, -3, 10);
 
 		GameObject menu = Kit.Obj("MenuPanel", null, 20, 0, 0);
 		menuManager mm = menu.AddComponent<menuManager>();
