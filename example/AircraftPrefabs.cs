@@ -649,7 +649,8 @@ public static class AircraftPrefabs
 		Add<SimNACA_2412>(rotor);
 
 		// tail: fin (the pedal mix) and stabiliser on flat-plate tables
-		GameObject tail = Obj("Stabilizers", p.root, 0, 0.1f, -6.5f);
+		// a trigger box on the zone layer, as the hook's: off the aircraft layer, which the HUD marks
+		GameObject tail = Obj("Stabilizers", p.root, 0, 0.1f, -6.5f, null, Zone);
 		hr.verticalStab = Airfoil(p, "Fin", tail, 0, 0.5f, 0, 0, 0, 90);
 		hr.verticalStab.isEnableGroundEffect = false;
 		SimAreaCalc area = Add<SimAreaCalc>(tail);
@@ -681,6 +682,8 @@ public static class AircraftPrefabs
 		SimHeliAutoPilot hap = Add<SimHeliAutoPilot>(ap);
 		hap.simAircraft = p.ac;
 		hap.simAircraftControl = p.ctl;
+		// as set in the inspector: the script's default 0.01 gives too little cyclic to hold the speed
+		hap.gainPitch = 0.2f;
 		Mixer(p, false);
 		Instruments(p, 0.4f, 2.2f);
 		Mounts(p, 0.6f, 1.6f);
@@ -852,6 +855,13 @@ public static class AircraftPrefabs
 		pap.simAircraftControl = p.ctl;
 		Instruments(p, 0.2f, powered ? 1 : 1.5f);
 		Mounts(p, 0.4f, powered ? 0.5f : 1.2f);
+		// mount 3 (the aim camera's), as the helicopters' at the door: beside the cockpit, looking out to the right, panned by the pad
+		GameObject pivot3 = Obj("CamPivot3", p.root, 1.3f, 0.4f, powered ? 0.5f : 1.2f, "CamPivot3");
+		pivot3.transform.localEulerAngles = new Vector3(0, 90, 0);
+		CameraMountZoomPan zp3 = Add<CameraMountZoomPan>(pivot3);
+		zp3.enableZoom = false;
+		zp3.defaultScale = 1;
+		Obj("CamMount3", pivot3, 0, 0, 0, "CamMount3");
 		GameObject weapons = Obj("Weapons", p.root);
 
 		SimPlaneDamage pd = Add<SimPlaneDamage>(p.root);

@@ -82,6 +82,9 @@ public static class FrontScenes
 		sun.type = LightType.Directional;
 		sun.shadows = LightShadows.Soft;
 		settings.AddComponent<PlatformSettings>().sunLight = sun;
+		// The Oculus messenger's helper lives across scene loads (its DontDestroyOnLoad): made at the first load only.
+		if (Object.FindObjectOfType(typeof(MessengerHelper)) == null)
+			Kit.Obj("OVRMessenger").AddComponent<MessengerHelper>();
 
 		GameObject splash = Kit.Obj("SplashPanel", null, 0, 0, 0);
 		splashManager sm = splash.AddComponent<splashManager>();

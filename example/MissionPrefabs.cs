@@ -538,7 +538,9 @@ public static class MissionPrefabs
 				new Vector3(-700, 250, 700), new Vector3(0, 250, 1600), new Vector3(700, 250, 700), new Vector3(0, 250, -200));
 			b.tWaypoint = route.transform;
 			b.tResumeWaypoint = route.transform.GetChild(0);
-			blast.nextWP = b.tResumeWaypoint;
+			// after the blast point back to the initial point, so the run repeats while the target stands (the
+			// resume point is in the route, which is off during the attack, so it could never be reached)
+			blast.nextWP = ip;
 			f.tTarget = route.transform;
 		}
 		AI_FixedWing_Aircraft scout = Plane("Scout_OH-6", root, 0, 80, 700, 0, 25, true);
