@@ -54,7 +54,7 @@ namespace UnityEngine
                 if (!c.enabled) continue;
                 var rb = c.attachedRigidbody;
                 var it = new Item { c = c, rb = rb, dyn = rb != null && !rb.isKinematic, mover = rb != null || c is CharacterController, trig = c.isTrigger };
-                it.solid = !it.trig && !(c is WheelCollider);
+                it.solid = Solid(c);
                 items.Add(it);
                 live.Add(c);
                 if (rb == null) continue;
@@ -231,12 +231,15 @@ namespace UnityEngine
             rb.inertia = new Vector3(Math.Max(m * (s.y * s.y + s.z * s.z), lo), Math.Max(m * (s.x * s.x + s.z * s.z), lo), Math.Max(m * (s.x * s.x + s.y * s.y), lo));
         }
 
+        // A collider that bodies rest on and bump into: not a trigger, not a wheel.
+        static bool Solid(Collider c) { return !c.isTrigger && !(c is WheelCollider); }
+
         // The same, for a body read before its first step: from its enabled colliders.
         internal static void MassProps(Rigidbody rb)
         {
             var l = new List<Item>();
             foreach (var c in rb.GetComponentsInChildren<Collider>())
-                if (c.enabled && ReferenceEquals(c.attachedRigidbody, rb)) l.Add(new Item { c = c, solid = !c.isTrigger && !(c is WheelCollider) });
+                if (c.enabled && ReferenceEquals(c.attachedRigidbody, rb)) l.Add(new Item { c = c, solid = Solid(c) });
             MassProps(rb, l);
         }
 
