@@ -293,16 +293,17 @@ public static class MissionPrefabs
 			SimBomb sb = b.AddComponent<SimBomb>();
 			sb.Explosion_prefab = explosion;
 			sb.mySide = USA;
-			sb.damageRadius = 60;
 			b.AddComponent<FixedJoint>().connectedBody = body;
 		}
 	}
 
 	// A bombing run group: initial point then blast point over the target (the pilot moves it there).
+	// The bombs go 1.25 s after the blast point is reached, about 75 m on, and fall straight down
+	// (the kinematic carrier gives them no speed), so the point sits short of the target.
 	static GameObject BombRun(GameObject plane, out Transform ip, out AI_Waypoint blast)
 	{
 		GameObject g = Kit.Obj("BombingWP", plane);
-		blast = AIWP("BlastPoint", g, new Vector3(0, 80, -70), plane, plane, 40);
+		blast = AIWP("BlastPoint", g, new Vector3(0, 80, -25), plane, plane, 40);
 		AI_Waypoint i = AIWP("InitialPoint", g, new Vector3(0, 150, -1500), plane, null, 150);
 		i.nextWP = blast.transform;
 		ip = i.transform;
@@ -509,7 +510,10 @@ public static class MissionPrefabs
 	}
 
 	// Bunkers: reach the target area (a scout helicopter circles it), then the bunkers are destroyed
-	// by the player and two F-100s (AI_Bomber) that bomb the smoke on each bunker; then home.
+	// by the player and two F-100s (AI_Bomber) that bomb the smoke on each bunker; then home. The
+	// bunkers stand close, so one stick on any of them takes all three. The gun on the middle one
+	// takes any collider its 500 m sphere touches, a helicopter's body or the aim spot it leads by,
+	// so it stands some 520 m from the target area's near corners (+-150, 750).
 	static void Mission6()
 	{
 		Root<Mission6>(6);
@@ -517,7 +521,7 @@ public static class MissionPrefabs
 		GameObject[] bunkers = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
-			bunkers[i] = Target("Bunker" + i, root, -120 + 120 * i, 1200 + 30 * i, 150, 6, 3);
+			bunkers[i] = Target("Bunker" + i, root, -30 + 30 * i, 1250, 150, 6, 3);
 			GameObject smoke = Kit.Obj("Smoke", bunkers[i], 0, 4, 0, "USASmoke");
 			smoke.layer = LZone;
 			Sphere(smoke, 5, true);
