@@ -38,11 +38,14 @@ public static class MissionPrefabs
 		return root.AddComponent<T>();
 	}
 
-	// Home: the airbase's apron and helipad for helicopters, the runway for planes (MainScene).
+	// Home: the airbase's apron and helipad for helicopters, the runway for planes (MainScene). Completing
+	// it cuts the engine (MissionManager), so the helicopters' zone is 2 m tall: their aim spot, a 2 m
+	// sphere at the cabin's middle 1.7 m above the skids, dips into it in the last metres of a landing,
+	// not over the base at a hover. A plane glides on with its engine cut.
 	static void Home(bool plane)
 	{
 		if (plane) WP("WP_Base", Mode.Reach, 0, -100, 400, 200);
-		else WP("WP_Base", Mode.Reach, 90, -230, 200, 150);
+		else WP("WP_Base", Mode.Reach, 90, -230, 200, 2);
 	}
 
 	static void Done() { root.GetComponent<MissionManager>().wayPoints = wps.ToArray(); }
