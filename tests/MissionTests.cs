@@ -72,6 +72,10 @@ public class MissionTests : GameTest
 		Assert.Equal(6, cabin.availableSeat);
 		Assert.True(Heard("Troop unloaded.") && Heard("Troop deployed. Clear for Return To Base."));
 
+		// over the base it is not home yet: the engine stays on until the helicopter is down
+		MoveTo(90, 10, -230);
+		Do("wait 0.3");
+		Assert.Equal(2, manager.currentWP);
 		MoveTo(90, 1, -230);
 		Do("wait 1.2", "screen");
 		Assert.Equal(3, manager.currentWP);
