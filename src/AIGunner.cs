@@ -131,7 +131,7 @@ public class AIGunner : MonoBehaviour
 					if (tGun.localEulerAngles.x <  180f){
 						tGun.localEulerAngles = new Vector3(max_pitch_angle, tGun.localEulerAngles.y, tGun.localEulerAngles.z); }
 						else {
-						tGun.localEulerAngles = new Vector3(360f - max_pitch_angle, tGun.localEulerAngles.y, tGun.localEulerAngles.z); }
+						tGun.localEulerAngles = new Vector3(360f + min_pitch_angle, tGun.localEulerAngles.y, tGun.localEulerAngles.z); }
 					}
 			}
 			// yaw constraint
@@ -140,7 +140,7 @@ public class AIGunner : MonoBehaviour
 					if (tGun.localEulerAngles.y <  180f){
 						tGun.localEulerAngles = new Vector3(tGun.localEulerAngles.x, max_yaw_angle,tGun.localEulerAngles.z); }
 						else {
-						tGun.localEulerAngles = new Vector3(tGun.localEulerAngles.x, 360f - max_yaw_angle, tGun.localEulerAngles.z); }
+						tGun.localEulerAngles = new Vector3(tGun.localEulerAngles.x, 360f + min_yaw_angle, tGun.localEulerAngles.z); }
 					}
 			}
 

@@ -114,8 +114,8 @@ public class AI_FixedWing_Aircraft : MonoBehaviour {
 	
 	void SlowUpdate(){
 		
-		// Checks against null only, so an empty tag still searches.
-		if(followThis_GO_Tag != null){
+		// A tag left blank (null, or empty as the inspector keeps it) follows nothing.
+		if(!string.IsNullOrEmpty(followThis_GO_Tag)){
 			if(tTarget == null){
 				GameObject go = GameObject.FindGameObjectWithTag(followThis_GO_Tag);
 				if(go != null){
@@ -219,7 +219,7 @@ public class AI_FixedWing_Aircraft : MonoBehaviour {
 			}
 			
 			// target Tracking mode (if any)
-			if(flightPhase == FlightPhase.TargetTracking && followThis_GO_Tag != null){
+			if(flightPhase == FlightPhase.TargetTracking && !string.IsNullOrEmpty(followThis_GO_Tag)){
 				float dist = Vector3.Distance(tTarget.position, t.position);
 				if(dist > minTargetDistance){
 					targetFwdSpeed = maxFwdSpeed;

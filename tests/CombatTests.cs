@@ -86,6 +86,31 @@ public class CombatTests : GameTest
 		Assert.True(gunner.enabled);
 	}
 
+	[Fact]
+	public void AGunnerPastItsLimitsIsHeldAtTheNearerEnd()
+	{
+		GameObject heli = Fly("heli_UH-1D_player", 1);
+		AIGunner gunner = heli.transform.Find("DoorGunner").GetComponent<AIGunner>();
+		Transform mark = new GameObject("Mark").transform;
+		gunner.max_pitch_angle = 10;
+		gunner.min_pitch_angle = -30;
+		gunner.max_yaw_angle = 20;
+		gunner.min_yaw_angle = -60;
+		// 60 degrees up, then 110 degrees to the left: past the ends at 330 and 300
+		Vector3[] looks = { new Vector3(-60, 0, 0), new Vector3(0, -110, 0) };
+		for (int k = 0; k < 2; k++)
+		{
+			for (int i = 0; i < 5; i++)
+			{
+				mark.position = gunner.transform.position + gunner.transform.rotation * Quaternion.Euler(looks[k]) * Vector3.forward * 100;
+				gunner.myTarget = mark;
+				StandIn.Step();
+			}
+			Vector3 aim = gunner.tGun.localEulerAngles;
+			Assert.Equal(k == 0 ? 330 : 300, k == 0 ? aim.x : aim.y, 1f);
+		}
+	}
+
 	// ---------- job 16: damage ----------
 
 	[Fact]
@@ -239,6 +264,13 @@ public class CombatTests : GameTest
 		Assert.DoesNotContain(escort.targetTrackingSpd, far);
 		Assert.Contains(escort.targetTrackingSpd, near);
 		Assert.DoesNotContain(escort.maxFwdSpeed, near);
+
+		// a follow tag left blank, as the inspector keeps it, follows nothing: a far target sets no speed
+		escort.followThis_GO_Tag = "";
+		escort.targetFwdSpeed = escort.targetTrackingSpd;
+		mark.position = escort.transform.position + new Vector3(0, 0, 200);
+		Do("wait 1.1");
+		Assert.Equal(escort.targetTrackingSpd, escort.targetFwdSpeed);
 	}
 
 	[Fact]
