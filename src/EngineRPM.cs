@@ -36,13 +36,12 @@ public class EngineRPM : MonoBehaviour
 
     void SlowUpdate()
     {
+        // RPM_multiply rescales the engine's reading into the table's units before lookup; a
+        // debug speed is set in those units.
         if (!debug)
         {
-            speed = engine.engineRPM;
+            speed = RPM_multiply * engine.engineRPM;
         }
-
-        // RPM_multiply rescales the reading into the table's units before lookup.
-        speed = RPM_multiply * speed;
 
         angle = getSpeedFromTable(speed, speedTable);
         if (isReverse)

@@ -25,9 +25,9 @@ public class Gmeter : MonoBehaviour {
         g = Mathf.Min(g, maxG);
         g = Mathf.Max(g, minG);
 
-        // Lerp by deltaTime eases the needle; negative G gives a negative angle, e.g. -2 G is -2/5
-        // of maxAngle.
-        angle = Mathf.Lerp(angle, (g / maxG) * maxAngle, Time.deltaTime);
+        // Lerp by the update interval eases the needle; negative G gives a negative angle, e.g.
+        // -2 G is -2/5 of maxAngle.
+        angle = Mathf.Lerp(angle, (g / maxG) * maxAngle, 0.05f);
 
         tNeedle.localEulerAngles = new Vector3(0, 0, angle);
     }

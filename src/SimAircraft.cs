@@ -120,9 +120,9 @@ public class SimAircraft : MonoBehaviour {
 
         vFuseGndSpeed = myRigid.velocity;
 
-        // Airspeed is the ground velocity plus the wind vector, so a wind opposite to motion
+        // Airspeed is the ground velocity less the wind vector, so a wind opposite to motion
         // raises airspeed.
-        vFuseAirSpeed = myRigid.velocity + vWind;
+        vFuseAirSpeed = myRigid.velocity - vWind;
         vFuseAirspeedLocal = t.InverseTransformDirection(vFuseAirSpeed);
 
         vFuseGndSpeedLocal = t.InverseTransformDirection(vFuseGndSpeed);
@@ -141,6 +141,7 @@ public class SimAircraft : MonoBehaviour {
             GameObject goSeaLevel = (GameObject) GameObject.FindGameObjectWithTag(seaLevelTag);
             if(goSeaLevel){
                 tSeaLevel = goSeaLevel.transform;
+                prevAltitude = t.position.y - tSeaLevel.position.y;
             }
             // Returns before altitude and ground effect on the step the sea level is first found,
             // so those values lag one step.

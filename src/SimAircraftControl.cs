@@ -46,6 +46,7 @@ public class SimAircraftControl : MonoBehaviour {
     public float inputAil = 0f;
     public float inputEle = 0f;
     public float inputRud = 0f;
+    private float touchRud = 0f;
     public float inputThrottle = 0f;
     public bool enablePilotInput = true;
     private string throttleInputAxis = "Keyboard Throttle";
@@ -90,8 +91,8 @@ public class SimAircraftControl : MonoBehaviour {
             }else{
                 // Touch rudder is smoothed at rate 10 per second; keyboard rudder is added
                 // unsmoothed.
-                inputRud = Mathf.Lerp(inputRud, -rudderTouchControl.output.x, Time.fixedDeltaTime * 10) 
-                    + Input.GetAxis(RuddInputAxis);
+                touchRud = Mathf.Lerp(touchRud, -rudderTouchControl.output.x, Time.fixedDeltaTime * 10);
+                inputRud = touchRud + Input.GetAxis(RuddInputAxis);
             }
             inputThrottle = throttleTouchControl.output.y + Input.GetAxis(throttleInputAxis);
         }

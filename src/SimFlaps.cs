@@ -21,14 +21,14 @@ public class SimFlaps : MonoBehaviour{
                 // change throws.
                 animationMixer.FlapsUp(false, animationSpeed);
                 flapsDown = true;
-                flapsSoundSource.PlayOneShot(flapsUpClip);
+                flapsSoundSource.PlayOneShot(flapsDownClip);
 			}
 		}
 		else{
 			if(flapsDown == true){
                 animationMixer.FlapsUp(true, animationSpeed);				
                 flapsDown = false;
-                flapsSoundSource.PlayOneShot(flapsDownClip);
+                flapsSoundSource.PlayOneShot(flapsUpClip);
 			}
 		}
 	}

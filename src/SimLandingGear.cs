@@ -52,9 +52,12 @@ public IEnumerator ToggleGear() {
 		
 		gearSoundSource.PlayOneShot(gearUpClip);
 		
-		// Gear objects are hidden only after the animation finishes, e.g. 10 / 2.5 = 4 seconds.
+		// Gear objects are hidden only after the animation finishes, e.g. 10 / 2.5 = 4 seconds,
+		// and only if the gear was not lowered again meanwhile.
 		yield return new WaitForSeconds(10/animationSpeed);
-		foreach (GameObject go in gearGOs) { go.SetActive(false); }
+		if (gearDown == false) {
+			foreach (GameObject go in gearGOs) { go.SetActive(false); }
+		}
 		yield return true;
 	} else {
 		//true for up, false for down

@@ -130,7 +130,7 @@ public class SimVario : MonoBehaviour
 
         if (Mathf.Abs(angle) > maxAngle)
         {
-            angle = maxAngle;
+            angle = Mathf.Sign(angle) * maxAngle;
         }
 
         if (isReverse)

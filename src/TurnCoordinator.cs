@@ -90,9 +90,9 @@ public class TurnCoordinator : MonoBehaviour
             // updatePeriod. DeltaAngle wraps, so 359° to 1° counts as +2°. Example: 0.3° per tick
             // with turnSense 10 gives 3°.
             heading = t.rotation.eulerAngles.y;
-            // Inside an invoked method Time.deltaTime is the last frame's delta, so the easing
-            // speed varies with frame rate.
-            angle = Mathf.Lerp(angle, (Mathf.DeltaAngle(prevHdg, heading) * turnSense) + turnOffset, Time.deltaTime * 10f);
+            // Eased over the update period; the stored angle is the shown one, so a reversed
+            // needle is turned back before easing.
+            angle = Mathf.Lerp(isTurnReverse ? -angle : angle, (Mathf.DeltaAngle(prevHdg, heading) * turnSense) + turnOffset, updatePeriod * 10f);
 
             if (angle > maxTurnAngle)
             {

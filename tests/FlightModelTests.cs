@@ -58,6 +58,10 @@ public class FlightModelTests : GameTest
 		Assert.InRange(ac.pitchAngle, -4f, 4f);
 		Assert.InRange(ac.bankAngle, -4f, 4f);
 		Assert.InRange(ac.myRigid.angularVelocity.y, -0.05f, 0.05f);
+
+		// A held pedal key adds to the smoothed pad just as it is.
+		Do("axis Keyboard Rudder 0.5", "wait 1");
+		Assert.Equal(0.5f, heli.GetComponent<SimAircraftControl>().inputRud, 2);
 	}
 
 	[Fact]
@@ -140,6 +144,9 @@ public class FlightModelTests : GameTest
 	[Fact]
 	public void InstrumentsShowTheHelicopterFlight()
 	{
+		// an update every two frames (times exact in binary) lets the turn needle ease over several
+		StandIn.FrameTime = 1f / 32;
+		((GameObject)Resources.Load(AircraftPrefabs.AircraftPath + "heli_H-19_player")).GetComponentInChildren<TurnCoordinator>().updatePeriod = 1f / 16;
 		GameObject heli = Fly("heli_H-19_player", 4);
 		SimAircraft ac = heli.GetComponent<SimAircraft>();
 		Transform pit = heli.transform.Find("Cockpit");
@@ -149,7 +156,11 @@ public class FlightModelTests : GameTest
 		Do("drag Throttle 0 200", "tilt 0 0.3 0", "wait 4", "drag Rudder 60 0", "wait 1");
 		Compass compass = pit.GetComponentInChildren<Compass>();
 		Assert.Equal(0, Mathf.DeltaAngle(heli.transform.eulerAngles.y, compass.tIndicator.localEulerAngles.y), 5f);
-		Assert.True(Mathf.Abs(Angle(pit.GetComponentInChildren<TurnCoordinator>().tTurnIndicator)) > 1, "turn needle");
+		TurnCoordinator turn = pit.GetComponentInChildren<TurnCoordinator>();
+		Assert.True(Mathf.Abs(Angle(turn.tTurnIndicator)) > 1, "turn needle");
+		// reversed, the needle shows the heading change of its last update period
+		float rate = ac.myRigid.angularVelocity.y * Mathf.Rad2Deg * turn.updatePeriod * turn.turnSense;
+		Assert.Equal(-rate, Angle(turn.tTurnIndicator), Mathf.Abs(rate) * 0.2f);
 		Do("release", "wait 1");
 
 		ASI asi = pit.GetComponentInChildren<ASI>();
@@ -203,6 +214,17 @@ public class FlightModelTests : GameTest
 		Do("wait 0.2");
 		Assert.Equal(60, Angle(asi.objIndicator.transform), 1f);
 		Assert.Equal(rpm.speedTable[rpm.speedTable.Length - 1], Mathf.Repeat(rpm.objIndicator.transform.localEulerAngles.z, 360), 1f);
+
+		// an offset vario needle in a steep sink stays at the sink end
+		SimVario vario = heli.GetComponentInChildren<SimVario>();
+		vario.minAngle = -0.2f;
+		heli.transform.position += Vector3.up * 300;
+		for (int i = 0; i < 30; i++)
+		{
+			heli.rigidbody.velocity = Vector3.down * 20;
+			StandIn.Step();
+		}
+		Assert.Equal(-vario.maxAngle, Mathf.DeltaAngle(0, vario.indicator.localEulerAngles.y), 1f);
 	}
 
 	[Fact]
@@ -233,6 +255,14 @@ public class FlightModelTests : GameTest
 			Assert.Equal(cl[i], wing.lift / (q * fwd * fwd), 0.02f);
 			Assert.Equal(cd[i], wing.drag / (q * ac.vFuseAirSpeed.sqrMagnitude), 0.02f);
 		}
+
+		// A north wind of 5 m/s is a headwind heading north: it adds to the airspeed.
+		SimWind wind = Find("WindManager").GetComponent<SimWind>();
+		wind.windDir = SimWind.WindDirection.North;
+		wind.vWindMin = wind.vWindMax = 5;
+		Put(ac, 300, 40, 0, 40);
+		Assert.Equal(-5, ac.vWind.z, 3);
+		Assert.Equal(45, ac.fwdAirspeed, 1f);
 	}
 
 	[Fact]
@@ -285,6 +315,10 @@ public class FlightModelTests : GameTest
 		GameObject plane = Fly("plane_A-1H_player");
 		SimLandingGear gear = plane.GetComponent<SimLandingGear>();
 		SimAircraft ac = plane.GetComponent<SimAircraft>();
+		// lowered again before the raise has finished, the wheels stay out
+		Do("tap tapGear", "wait 1", "tap tapGear", "wait 4");
+		Assert.True(gear.gearDown);
+		Assert.True(gear.gearGOs[0].activeSelf);
 		Do("tap tapGear");
 		Assert.False(gear.gearDown);
 		Assert.True(gear.gearGOs[0].activeSelf, "the wheels stay out while the gear moves");
