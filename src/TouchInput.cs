@@ -14,16 +14,16 @@ public class TouchInput : MonoBehaviour
 
     /// <summary>
     /// Starting camera for each touch; swapCamera exchanges it with secondCamera, and touchUp
-    /// resets currCam to whichever is first at that moment.
+    /// resets the finger's currCam to whichever is first at that moment.
     /// </summary>
     public Camera firstCamera;
     public Camera secondCamera;
 
     /// <summary>
-    /// Camera the current gesture is bound to, so moves and the release go through the same camera
-    /// that caught the press.
+    /// Camera each finger's gesture is bound to, so moves and the release go through the same
+    /// camera that caught the press.
     /// </summary>
-    private Camera currCam;
+    private Camera[] currCam = new Camera[touchLimit];
     /// <summary>
     /// Keeps the mouse acting as finger 0 from the press until the release, including frames where
     /// the button is held.
@@ -53,7 +53,7 @@ public class TouchInput : MonoBehaviour
 
     void Start()
     {
-        currCam = firstCamera;
+        for (int i = 0; i < touchLimit; i++) currCam[i] = firstCamera;
     }
 	public void swapCamera(){
 		Camera swap = firstCamera;
@@ -143,17 +143,17 @@ public class TouchInput : MonoBehaviour
             // The press tries the current camera first; if nothing is hit and a second camera
             // exists, it retries there and keeps that camera for the rest of the gesture.
             case "touchDown": 
-                if (!updateTouchCamera(currCam, touch_id, active, pos2, strEvent) && secondCamera != null)
+                if (!updateTouchCamera(currCam[touch_id], touch_id, active, pos2, strEvent) && secondCamera != null)
                     if (updateTouchCamera(secondCamera, touch_id, active, pos2, strEvent))
-                        currCam = secondCamera;
+                        currCam[touch_id] = secondCamera;
                 break;
             case "touchMove":
-                updateTouchCamera(currCam, touch_id, active, pos2, strEvent);
+                updateTouchCamera(currCam[touch_id], touch_id, active, pos2, strEvent);
                 break;
             case "touchUp":
-                updateTouchCamera(currCam, touch_id, active, pos2, strEvent);
-                // Resets for the next gesture, whichever camera caught this one.
-                currCam = firstCamera;
+                updateTouchCamera(currCam[touch_id], touch_id, active, pos2, strEvent);
+                // Resets for the finger's next gesture, whichever camera caught this one.
+                currCam[touch_id] = firstCamera;
                 break;
         }
     }

@@ -69,6 +69,10 @@ public class TouchReceiverZoomPanExtension : MonoBehaviour {
 				}
 
 				firstTime=false;
+
+				// Pinching only zooms: the view stops panning while two fingers are down.
+				panX = 0;
+				panY = 0;
 				
 				zoom_mag =  distance-prevDistance ;
 				

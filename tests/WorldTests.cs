@@ -80,6 +80,20 @@ public class WorldTests : GameTest
 		Assert.Equal(80, orbit.fieldOfView);
 		Assert.Equal(1, pivot.localScale.x, 3);
 		Assert.Equal(0, Mathf.DeltaAngle(0, pivot.localEulerAngles.y), 1);
+
+		// a second finger landing while the first pans: the pinch zooms and the view stops turning
+		TouchReceiverZoomPanExtension pad = Get<TouchReceiverZoomPanExtension>("tapZoomPan");
+		Vector2 at = StandIn.ScreenPoint(pad.gameObject);
+		StandIn.FrameTime = 0.02f;
+		StandIn.TouchDown(0, at);
+		for (int i = 1; i <= 10; i++)
+		{
+			if (i == 5) StandIn.TouchDown(1, at + new Vector2(0, -100));
+			StandIn.TouchMove(0, at + new Vector2(4 * i, 0));
+			StandIn.Step();
+		}
+		Assert.NotEqual(0, pad.zoom_mag);
+		Assert.Equal(0, pad.panX);
 	}
 
 	[Fact]
@@ -189,6 +203,10 @@ public class WorldTests : GameTest
 		MultipleGunShootManager gun = Get<MultipleGunShootManager>("DoorGun");
 		Do("drag tapFire 0 0", "wait 1", "release");
 		Assert.True(gun.count <= gun.fullLoad - 3 * gun.repeat, "fired " + (gun.fullLoad - gun.count));
+
+		// a finger resting on the radio (the second camera's) leaves the next finger the first camera
+		Do("drag tapRadio 0 0", "drag Rudder 48 0");
+		Assert.Equal(0.3f, rudder.output.x, 2);
 	}
 
 	[Fact]
