@@ -26,6 +26,8 @@ public class SimTransportable : MonoBehaviour
 	public Transform[] deploySpots;
 
 	public ArrayList passengers=new ArrayList();
+
+	bool releasing;
 	
 	void Start () 
 	{
@@ -49,7 +51,8 @@ public class SimTransportable : MonoBehaviour
 	{
 		if (other.gameObject.name == deployZoneName) 
 		{
-            BroadcastMessage("ReleasePassenger",other.gameObject);
+            // One release at a time: entering again, or through another collider, starts none.
+            if (!releasing) BroadcastMessage("ReleasePassenger",other.gameObject);
 		} 
 		else 
 		{
@@ -63,6 +66,7 @@ public class SimTransportable : MonoBehaviour
 	/// </summary>
 	IEnumerator ReleasePassenger (GameObject goDeployZone) 
 	{
+		releasing = true;
 		yield return new WaitForSeconds(3f);
 
 		int seatCounter=0;
@@ -87,6 +91,7 @@ public class SimTransportable : MonoBehaviour
 		availableSeat = seats.Length;
 		
 		BroadcastMessage("UpdateMass");
+		releasing = false;
 	}
 
 

@@ -66,11 +66,17 @@ public class MissionTests : GameTest
 		Assert.True(Heard("Troop on board.") && Heard("Touched down."));
 		Assert.True(Heard("This HQ, welcome to your first mission."));
 
+		// out of the landing zone and in again while the troops wait to get out: they get out once
+		MoveTo(400, 1, 900);
+		Do("wait 1");
+		MoveTo(400, 1, 800);
 		MoveTo(400, 1, 900);
 		Until(() => manager.currentWP == 2, 12);
+		Do("wait 2");
 		Assert.Equal(6, Find("DeployZone").transform.childCount);
 		Assert.Equal(6, cabin.availableSeat);
 		Assert.True(Heard("Troop unloaded.") && Heard("Troop deployed. Clear for Return To Base."));
+		Assert.Single(radio.heard, "Troop unloaded.");
 
 		// over the base it is not home yet: the engine stays on until the helicopter is down
 		MoveTo(90, 10, -230);
