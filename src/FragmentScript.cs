@@ -6,7 +6,7 @@ public class FragmentScript : MonoBehaviour
 	
 	void Start ()
 	{
-		InvokeRepeating("SlowStart", 0f, 0f);
+		Invoke("SlowStart", 0f);
 	}
 	
 	/// <summary>

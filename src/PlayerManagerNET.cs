@@ -133,7 +133,8 @@ public class PlayerManagerNET : Photon.MonoBehaviour
     
     void Update()
     {
-        if (isRemote)
+        // A remote aircraft waits where it appeared until its first state arrives.
+        if (isRemote && m_TimestampCount > 0)
         {
             State state = m_BufferedState[0];
             // Seconds since the newest packet was stamped; position is extrapolated forward by

@@ -139,9 +139,8 @@ public class Utils
 	/// </summary>
 	public static void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, Color inColor)
 	{
-		// GUIStyle is a class, so this copies only the reference; the textColor changes below stay
-		// on the caller's style.
-		GUIStyle backupStyle = style;
+		// GUIStyle is a class, so the caller's text colour is kept aside and put back at the end.
+		Color backupColor = style.normal.textColor;
 
 		style.normal.textColor = outColor;
 		position.x -= 1*outLineFactor;
@@ -159,7 +158,7 @@ public class Utils
 		
 		style.normal.textColor = inColor;
 		GUI.Label(position, text, style);
-		style = backupStyle;
+		style.normal.textColor = backupColor;
 	}
 
 
