@@ -110,7 +110,7 @@ public class AIGunner : MonoBehaviour
 		{
 			Vector3 shotDestination;
 
-			if( (bool)platformRig){
+			if( platformRig){
 				shotDestination = myTarget.position - platformRig.velocity * platform_v_compensate_factor;
 				// The height is kept at the target's own, so only the horizontal aim is offset.
 				shotDestination.y = myTarget.position.y; // restore the origin
@@ -151,13 +151,13 @@ public class AIGunner : MonoBehaviour
 			// If target is within a certain angle offset, fire!
 
 			// gunDir
-			Vector3 targetDirection = tGun.TransformDirection(Vector3.forward);
+			Vector3 gunDirection = tGun.TransformDirection(Vector3.forward);
 
 			// target
 			Vector3 dTarget = myTarget.position - tGun.position;
 
 			// actual fire
-			if (Vector3.Angle( targetDirection , dTarget) < max_target_offset_angle){
+			if (Vector3.Angle( gunDirection , dTarget) < max_target_offset_angle){
 				// The gun fires as soon as the angle is below max_target_offset_angle, and FireNow
 				// then limits the rate.
 				FireNow();
@@ -188,7 +188,7 @@ public class AIGunner : MonoBehaviour
 			if(myTarget){
 				gameObject.layer = myLayer;
 			}else{
-				gameObject.layer = 0;
+				gameObject.layer = (int)GameLayers.DefauleLayer;
 			}
 		}
 		if (rateCounter < fireRate)
