@@ -152,15 +152,15 @@ public class AI_FixedWing_Aircraft : MonoBehaviour {
 		}
 		
 		// Euler angles come in 0..360; remapping to -180..180 makes e.g. 350° read as -10° bank.
-		float T = t.eulerAngles.z;
-		if(T > 180f) T -= 360f;
+		float angle = t.eulerAngles.z;
+		if(angle > 180f) angle -= 360f;
 		
-		myBankAngle = T;
+		myBankAngle = angle;
 		
-		T = t.eulerAngles.x;
-		if(T > 180f) T -= 360f;
+		angle = t.eulerAngles.x;
+		if(angle > 180f) angle -= 360f;
 		
-		myPitchAngle = -T;
+		myPitchAngle = -angle;
 		
 		if(tSeaLevel == null){
 			GameObject seaLevel = GameObject.FindGameObjectWithTag(seaLevelTag);
@@ -238,11 +238,9 @@ public class AI_FixedWing_Aircraft : MonoBehaviour {
 			
 			if(flightPhase == FlightPhase.TargetTracking){
 				
-				float refPitch = 0;
-				
 				// Pitch error is amplified 10x then clamped, e.g. 2° error asks 20°, 5° asks the
 				// 30° limit.
-				refPitch = Mathf.Max(Mathf.Min(myTargetPitch*10,maxPitchAngle),-maxPitchAngle);
+				float refPitch = Mathf.Max(Mathf.Min(myTargetPitch*10,maxPitchAngle),-maxPitchAngle);
 				
 				// pitch_bank_error is a dead band so the nose stops hunting around the reference
 				// angle.
