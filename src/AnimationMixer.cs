@@ -147,29 +147,29 @@ public class AnimationMixer : MonoBehaviour {
 	
 	void animateTarget(string clipName, float sens, float smooth, float controlInput, bool directional){
 		
-		float tester;
+		float clipTime;
 		
 		if(directional){
 			// Control input direction response: -1(0%)->0(50%)->+1(100%)
 			// Where else: 0(0%)->0.5(50%)->1(100%)
-			tester = controlInput*sens + target[clipName].length/2;
+			clipTime = controlInput*sens + target[clipName].length/2;
 		}
 		else{
 			// Control input direction response: 0(0%)->0.5(50%)->+1(100%)
 			// Where else: 0(0%)->0.5(50%)->1(100%)
-			tester = controlInput*sens;
+			clipTime = controlInput*sens;
 		}
 		
-		if(tester < 0){
-			tester = 0;
+		if(clipTime < 0){
+			clipTime = 0;
 		}
 		
-		if(tester > target[clipName].length){
-			tester = target[clipName].length;
+		if(clipTime > target[clipName].length){
+			clipTime = target[clipName].length;
 		}
 		
 		// Eases toward the clamped time instead of jumping, with the rate scaled by smooth.
-		target[clipName].time = Mathf.Lerp(target[clipName].time, tester, Time.deltaTime*smooth);
+		target[clipName].time = Mathf.Lerp(target[clipName].time, clipTime, Time.deltaTime*smooth);
 		
 	}
 	
