@@ -26,7 +26,7 @@ public class AutoAddMeshCollider : MonoBehaviour {
 		if (countProgress) {
 			// Uses the count before this child, so 50 of 200 shows 25%. 100% is never shown
 			// because the text is hidden on finish.
-			counterText.text = Mathf.Round((float) counter/(float) parentTransform.childCount*100).ToString() + "%";
+			counterText.text = Mathf.Round((float) counter/parentTransform.childCount*100).ToString() + "%";
 		}
 		//Check if mesh collider have been added
 		Transform t = parentTransform.GetChild(counter);
