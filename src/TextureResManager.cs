@@ -29,7 +29,7 @@ public class TextureResManager : MonoBehaviour
 	void Once()
 	{
 		// 1 is full, 2 half, 3 quarter; any other stored value leaves the textures as they are.
-		int resIndex=3;
+		int resIndex;
 
 		if(testMode==TestMode.QuatRes)
 		{
