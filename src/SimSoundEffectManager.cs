@@ -26,10 +26,10 @@ void Update () {
 	
 	if (wind) {
 		// The pitch starts at 0.75 and is capped at 2.5. For example, 100 gives 0.85.
-		float w = (airspeed * wind_pitch_factor) + wind_pitch_min;
+		float pitch = (airspeed * wind_pitch_factor) + wind_pitch_min;
 		// Volume is not clamped in this code.
 		wind.volume = airspeed * wind_vol_factor ;
-		wind.pitch = Mathf.Min(w, wind_pitch_max);
+		wind.pitch = Mathf.Min(pitch, wind_pitch_max);
 	}	
 	
 }

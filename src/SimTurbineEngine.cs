@@ -74,18 +74,18 @@ void FixedUpdate () {
 	}
 
 	// control little thing
-	float c = ((engineRPM / engineMaxRPM) + Random.Range(0f,0.01f));
+	float intensity = ((engineRPM / engineMaxRPM) + Random.Range(0f,0.01f));
 	// The floor keeps the exhaust from going fully black. The small random term adds flicker.
-	c = Mathf.Max(c, 0.2f);
+	intensity = Mathf.Max(intensity, 0.2f);
 
 	if (engineExhaust != null) {
-		engineExhaust.SetColor( "_Color", new Color(c,c,c,1));
+		engineExhaust.SetColor( "_Color", new Color(intensity,intensity,intensity,1));
 	}
 	
 	// The afterburner appears above about 75% RPM, counting the random jitter.
-	if (c > .75f && afterBurnerRenderer != null) {
+	if (intensity > .75f && afterBurnerRenderer != null) {
 		afterBurnerRenderer.gameObject.SetActive(true);
-		if (afterBurnerMaterial)  {afterBurnerMaterial.SetColor( "_TintColor", new Color(c,c,c,1));}
+		if (afterBurnerMaterial)  {afterBurnerMaterial.SetColor( "_TintColor", new Color(intensity,intensity,intensity,1));}
 		if (afterburnerSound) {afterburnerSound.volume = 1;}
 	} else {
 		if (afterBurnerRenderer)  {afterBurnerRenderer.gameObject.SetActive(false);}
