@@ -21,16 +21,16 @@ void Start () {
 		float dy = 0;
 		// The int Range excludes its upper bound, so any prefab up to the last can be picked.
 		int ci = UnityEngine.Random.Range(0, cloudPrefabs.Length);
-		GameObject goCloudPrefab = (GameObject) Instantiate(cloudPrefabs[ci],new Vector3 (transform.position.x+dx, CloudHeight, transform.position.z+dy),Quaternion.identity);
+		GameObject goCloud = (GameObject) Instantiate(cloudPrefabs[ci],new Vector3 (transform.position.x+dx, CloudHeight, transform.position.z+dy),Quaternion.identity);
 		// The cloud is scaled uniformly from the column's x scale only.
-		goCloudPrefab.transform.localScale = new Vector3(cloudScale*transform.localScale.x,cloudScale*transform.localScale.x,cloudScale*transform.localScale.x);
-		goCloudPrefab.AddComponent(typeof(CloudBillboard));
-		goCloudPrefab.transform.parent = gameObject.transform;
+		goCloud.transform.localScale = new Vector3(cloudScale*transform.localScale.x,cloudScale*transform.localScale.x,cloudScale*transform.localScale.x);
+		goCloud.AddComponent(typeof(CloudBillboard));
+		goCloud.transform.parent = gameObject.transform;
 		
-		goCloudPrefab.renderer.castShadows = false;
-		goCloudPrefab.renderer.receiveShadows = false;
+		goCloud.renderer.castShadows = false;
+		goCloud.renderer.receiveShadows = false;
 		
-		goCloudPrefab.isStatic = true;		
+		goCloud.isStatic = true;		
 	}
 }
 
