@@ -15,7 +15,7 @@ public class WeaponDrop : MonoBehaviour
 	/// <summary>
 	/// Index of the next load to fire, wrapping to the first.
 	/// </summary>
-	int i=0;
+	int nextLoad=0;
 
 	// Use this for initialization
 	void Start ()
@@ -39,13 +39,13 @@ public class WeaponDrop : MonoBehaviour
 		
 		if(count<=0) return;
 		
-		loads[i].BroadcastMessage("Fire");
+		loads[nextLoad].BroadcastMessage("Fire");
 		
-		i++;
+		nextLoad++;
 		
 		count--;
 		
-		if(i>=loads.Length) i=0;
+		if(nextLoad>=loads.Length) nextLoad=0;
 		
 		ReplyWithDesc();
 	}

@@ -18,12 +18,12 @@ public class WeaponHanger : MonoBehaviour {
 		
 		ordnance = (GameObject)Instantiate(ordnance_prefab,transform.position,transform.rotation);
 		HingeJoint joint = ordnance.GetComponent<HingeJoint>();
-		FixedJoint joint2 = ordnance.GetComponent<FixedJoint>();
+		FixedJoint fixedJoint = ordnance.GetComponent<FixedJoint>();
 		
 		// The prefab must carry both a HingeJoint and a FixedJoint, both tied to the aircraft
 		// rigidbody.
 		joint.connectedBody = playerRigid;
-		joint2.connectedBody = playerRigid;
+		fixedJoint.connectedBody = playerRigid;
 		
 		ordnance.transform.parent = transform;
 	}

@@ -14,8 +14,8 @@ public class WindObjectNET : Photon.MonoBehaviour
 		// min.
 		if (isRemote)  
 		{
-			GameObject wind = GameObject.FindGameObjectWithTag("WindManager");
-			gameObject.transform.parent = wind.transform;
+			GameObject windManager = GameObject.FindGameObjectWithTag("WindManager");
+			gameObject.transform.parent = windManager.transform;
 
 			object[] data = photonView.instantiationData;
 			simWind.windDir = (SimWind.WindDirection)(int)data[0];
