@@ -26,7 +26,7 @@ public class GPSsimple : MonoBehaviour
     public float updatePeriod = 0.5f;
 
     private Transform t;
-    private Transform temp;
+    private Transform brgLooker;
 
     void Start()
     {
@@ -34,12 +34,12 @@ public class GPSsimple : MonoBehaviour
         t = base.transform;
 
         // a Dummy object to calculate BRG.
-        temp = new GameObject().transform;
+        brgLooker = new GameObject().transform;
         // Child with zero local offset and rotation; LookAt on it yields the turn point's
         // direction for the bearing.
-        temp.parent = t;
-        temp.localPosition = Vector3.zero;
-        temp.localEulerAngles = Vector3.zero;
+        brgLooker.parent = t;
+        brgLooker.localPosition = Vector3.zero;
+        brgLooker.localEulerAngles = Vector3.zero;
 
         if (turnPoints.Length > 0)
         {
@@ -84,13 +84,13 @@ public class GPSsimple : MonoBehaviour
             textDist.text = string.Format("{0: 0.0}", System.Math.Round(dist * 0.0005399570218287408, 1));
 
             // BRG
-            temp.LookAt(turnPoints[curTPIndex]);
+            brgLooker.LookAt(turnPoints[curTPIndex]);
             // Zeroing local X drops the up or down tilt, so bearing depends only on horizontal
             // direction.
-            temp.localEulerAngles = new Vector3(0, temp.localEulerAngles.y, temp.localEulerAngles.z);
+            brgLooker.localEulerAngles = new Vector3(0, brgLooker.localEulerAngles.y, brgLooker.localEulerAngles.z);
             // Relative bearing from this object's forward, clockwise: a turn point directly to the
             // right reads 090.
-            brg = -Mathf.RoundToInt(ContAngle(temp.forward, t.forward, t.up));
+            brg = -Mathf.RoundToInt(ContAngle(brgLooker.forward, t.forward, t.up));
 
             if (brg < 0)
             {
