@@ -129,7 +129,7 @@ public class GameManager : MonoBehaviour {
 		// A fixed 1-second wait comes before the search. i keeps counting through the search, so
 		// the counter shows total seconds.
 		float i = 0;
-		int randomWaitTime = 1;
+		int initialWaitTime = 1;
 		while (true) {
 			
 			takeoffClearanceCounter.text = (i+1).ToString();
@@ -140,7 +140,7 @@ public class GameManager : MonoBehaviour {
 			
 			i++;
 			
-			if (i >= randomWaitTime) {
+			if (i >= initialWaitTime) {
 				break;
 			}
 		}

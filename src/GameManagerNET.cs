@@ -131,8 +131,6 @@ public class GameManagerNET : MonoBehaviour
 	public GameObject Spawn(Transform spawnSpot) {		
 		// The spawn spot's name is passed as instantiation data so every client can see where the
 		// player spawned.
-		GameObject player = PhotonNetwork.Instantiate(PlayerPrefs.GetString(Utils.keyPlayerPrefabPathNetwork), spawnSpot.position, spawnSpot.rotation,0,new object[] {spawnSpot.name});
-			
-		return player;
+		return PhotonNetwork.Instantiate(PlayerPrefs.GetString(Utils.keyPlayerPrefabPathNetwork), spawnSpot.position, spawnSpot.rotation,0,new object[] {spawnSpot.name});
 	}
 }
