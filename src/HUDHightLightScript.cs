@@ -34,26 +34,26 @@ public class HUDHightLightScript : MonoBehaviour
         {
             if (hit != null)
             {
-                GameObject ht = hit.gameObject;
+                GameObject target = hit.gameObject;
 
-                if (ht != null)
+                if (target != null)
                 {
                     // aimSpot-tagged objects are never labeled. With objectTag empty only untagged
                     // objects are; otherwise only exact tag matches.
-                    if (ht.tag != "aimSpotUSA" && ht.tag != "aimSpotNVA")
+                    if (target.tag != "aimSpotUSA" && target.tag != "aimSpotNVA")
                     {
                         if (objectTag == null || objectTag == string.Empty)
                         {
-                            if (ht.tag == "Untagged")
+                            if (target.tag == "Untagged")
                             {
-                                highlightTarget(ht);
+                                highlightTarget(target);
                             }
                         }
                         else
                         {
-                            if (ht.tag == objectTag)
+                            if (target.tag == objectTag)
                             {
-                                highlightTarget(ht);
+                                highlightTarget(target);
                             }
                         }
 
@@ -72,7 +72,7 @@ public class HUDHightLightScript : MonoBehaviour
         Vector3 dir = go.transform.position - cam.transform.position;
         // A positive dot means the target is in front of the camera; points behind it would
         // project mirrored, so they are skipped.
-        float dt = Vector3.Dot(cam.transform.forward, dir);
+        float dot = Vector3.Dot(cam.transform.forward, dir);
 
         Vector3 screenpoint = cam.WorldToScreenPoint(go.transform.position);
         float tx = screenpoint.x;
@@ -80,7 +80,7 @@ public class HUDHightLightScript : MonoBehaviour
         float ty = Screen.height - screenpoint.y;
 
 
-        if (dt > 0f)
+        if (dot > 0f)
         {
             // Kept 25 px inside the edges so off-screen targets still get a marker at the border.
             if (tx > Screen.width - 25f) { tx = Screen.width - 25f; }
@@ -97,7 +97,7 @@ public class HUDHightLightScript : MonoBehaviour
     {
         float rng = Mathf.Round(Vector3.Distance(t.position, go.transform.position));
 
-        SimDamagablePart dh = go.GetComponent<SimDamagablePart>();
+        SimDamagablePart damagable = go.GetComponent<SimDamagablePart>();
 
         // target bound
         if (texture)
@@ -133,13 +133,13 @@ public class HUDHightLightScript : MonoBehaviour
                 {
                     GUI.Label(new Rect(tx, ty + 10, 100, 100), go.name);
                 }
-                else if (rng > healthRange || dh == null)
+                else if (rng > healthRange || damagable == null)
                 {
                     GUI.Label(new Rect(tx, ty + 10, 100, 100), string.Format("{0:0.00}nm", rng * 0.000539957f));
                 }
-                else if (rng <= healthRange && dh != null)
+                else if (rng <= healthRange && damagable != null)
                 {
-                    GUI.Label(new Rect(tx, ty + 10, 100, 100), string.Format("{0:0}%", dh.health_percent));
+                    GUI.Label(new Rect(tx, ty + 10, 100, 100), string.Format("{0:0}%", damagable.health_percent));
                 }
             }
         }
