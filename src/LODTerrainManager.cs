@@ -49,8 +49,7 @@ public class LODTerrainManager : MonoBehaviour {
 			return null;
 		}
 		
-		Transform t;
-		t = parentTerrain.transform.FindChild(terrainName);
+		Transform t = parentTerrain.transform.FindChild(terrainName);
 		
 		if(t){
 			return t.GetComponent<MeshFilter>();

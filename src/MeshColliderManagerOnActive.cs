@@ -21,8 +21,7 @@ public class MeshColliderManagerOnActive : MonoBehaviour {
 			if(status){
 				t.gameObject.AddComponent<MeshCollider>();
 			}else{
-				MeshCollider c = t.gameObject.GetComponent<MeshCollider>();
-				Destroy(c);
+				Destroy(t.gameObject.GetComponent<MeshCollider>());
 			}
 			
 		}
