@@ -16,7 +16,7 @@ public class MultipleGunShootManager : MonoBehaviour {
 	public bool alternateWeapon;
 	private int rateCounter;
 	private float fireRateSlowFactor;
-	private int j = 0;
+	private int weaponIndex = 0;
 	
 	private void Start () {
 		fireRateSlowFactor = PlayerPrefs.GetFloat(Utils.keyFireRateSlowFactor);
@@ -38,12 +38,12 @@ public class MultipleGunShootManager : MonoBehaviour {
 			// Alternate mode fires one weapon per trigger and cycles through them.
 			if(alternateWeapon){
 				if(count > 0){
-					Weapons[j].BroadcastMessage("Fire");
+					Weapons[weaponIndex].BroadcastMessage("Fire");
 					count --;
 				}
-				j++;
-				if(j >= Weapons.Length){
-					j = 0;
+				weaponIndex++;
+				if(weaponIndex >= Weapons.Length){
+					weaponIndex = 0;
 				}
 				ReplyWithDesc();
 			}else{
