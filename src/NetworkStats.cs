@@ -57,13 +57,13 @@ public class NetworkStats : MonoBehaviour
 			foreach (RoomInfo room in PhotonNetwork.GetRoomList()) {
 				totallPlayer += room.playerCount;
 			}
-			string postFix = string.Empty;
+			string statText;
 			if (totallPlayer <= 1)
-				postFix = totallPlayer.ToString () + singularPostFix;
+				statText = totallPlayer.ToString () + singularPostFix;
 			else
-				postFix = totallPlayer.ToString () + pluralPostFix;
+				statText = totallPlayer.ToString () + pluralPostFix;
 			
-			textDisplay.text = postFix;
+			textDisplay.text = statText;
 			
 		}
 	}
