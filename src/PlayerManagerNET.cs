@@ -29,7 +29,7 @@ public class PlayerManagerNET : Photon.MonoBehaviour
     /// </summary>
     public double m_InterpolationBackTime = 0.1;
     public double m_ExtrapolationLimit = 0.5;
-    int c = 0;
+    int lagFrames = 0;
 
     internal struct State
     {
@@ -67,7 +67,7 @@ public class PlayerManagerNET : Photon.MonoBehaviour
         {
             player = (GameObject)Instantiate(obsrvrPrefab, transform.position, transform.rotation);
             // Observers receive the owner's name so it can be shown over the remote aircraft.
-            player.BroadcastMessage("SetOwnerName", ((PhotonView)photonView).owner.name);
+            player.BroadcastMessage("SetOwnerName", photonView.owner.name);
         }
         else
         {       
@@ -100,14 +100,11 @@ public class PlayerManagerNET : Photon.MonoBehaviour
         }
         else
         {
-            Vector3 pos = Vector3.zero;
-            Vector3 velocity = Vector3.zero;
-            Quaternion rot = Quaternion.identity;
             Vector3 angularVelocity = Vector3.zero;
 
-            pos = (Vector3)stream.ReceiveNext() + transform.position;
-            rot = (Quaternion)stream.ReceiveNext();
-            velocity = (Vector3)stream.ReceiveNext();
+            Vector3 pos = (Vector3)stream.ReceiveNext() + transform.position;
+            Quaternion rot = (Quaternion)stream.ReceiveNext();
+            Vector3 velocity = (Vector3)stream.ReceiveNext();
             // Angular velocity is not sent, so buffered states always keep it at zero.
             targetStateSync.state = (int)stream.ReceiveNext();
             //Shift the buffer sideways, deleting state 20
@@ -141,24 +138,24 @@ public class PlayerManagerNET : Photon.MonoBehaviour
             // velocity over that time.
             float diff = (float)((PhotonNetwork.time) - state.timestamp);
             Vector3 aheadPos = (state.pos + (state.velocity * diff));
-            float pingLag = Vector3.Distance(playerTransform.rigidbody.position, aheadPos);
+            float lagDistance = Vector3.Distance(playerTransform.rigidbody.position, aheadPos);
 
             // Small errors under 20 units are smoothed; a larger error must persist for 50 frames
             // before the body snaps to the predicted spot.
-            if (pingLag < 20f)
+            if (lagDistance < 20f)
             {
                 // Using diff as the lerp factor means a packet a full second old or older snaps
                 // straight to the prediction.
                 playerTransform.rigidbody.position = Vector3.Lerp(playerRigid.position, aheadPos, diff);
-                c = 0;
+                lagFrames = 0;
             }
             else
             {
-                c++;
-                if (c >= 50)
+                lagFrames++;
+                if (lagFrames >= 50)
                 {
                     playerRigid.position = aheadPos;
-                    c = 0;
+                    lagFrames = 0;
                 }
             }
 
