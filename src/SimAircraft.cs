@@ -138,7 +138,7 @@ public class SimAircraft : MonoBehaviour {
         //Cosidering the sea level, get altitude 
         if(tSeaLevel == null){
             //Get sealevel if not present
-            GameObject goSeaLevel = (GameObject) GameObject.FindGameObjectWithTag(seaLevelTag);
+            GameObject goSeaLevel = GameObject.FindGameObjectWithTag(seaLevelTag);
             if(goSeaLevel){
                 tSeaLevel = goSeaLevel.transform;
                 prevAltitude = t.position.y - tSeaLevel.position.y;
