@@ -18,11 +18,11 @@ public class SimBomb : MonoBehaviour
     {
         if (collidersToIgnore != null)
        {
-            foreach (Collider dcollider in collidersToIgnore)
+            foreach (Collider ignoredCollider in collidersToIgnore)
             {
                 // Keeps the bomb from colliding with its own carrier's colliders while attached
                 // and at release.
-                Physics.IgnoreCollision(gameObject.collider, dcollider);
+                Physics.IgnoreCollision(gameObject.collider, ignoredCollider);
             }
         }
     }
@@ -55,12 +55,12 @@ public class SimBomb : MonoBehaviour
             {
                 // Damage falls off by one per unit of distance from the blast, clamped at zero;
                 // with 10000 damage, a collider 60 units away gets 9940.
-                float distance = (damage - Vector3.Distance(hitCollider.transform.position, transform.position));
-                if (distance <= 0f)
+                float splashDamage = (damage - Vector3.Distance(hitCollider.transform.position, transform.position));
+                if (splashDamage <= 0f)
                 {
-                    distance = 0f;
+                    splashDamage = 0f;
                 }                
-                hitCollider.SendMessageUpwards("Damage", new Vector2(distance, mySide), SendMessageOptions.DontRequireReceiver);
+                hitCollider.SendMessageUpwards("Damage", new Vector2(splashDamage, mySide), SendMessageOptions.DontRequireReceiver);
             }
             // Destroy is deferred to frame end, so the explosion below still spawns at this
             // position.
