@@ -83,9 +83,9 @@ public class SimRocketLauncher : MonoBehaviour
 	
 			GameObject rocket = (GameObject)Instantiate(goRocket,t.position,t.rotation);
 
-			foreach (Collider collider in collidersToIgnore)
+			foreach (Collider ignoredCollider in collidersToIgnore)
 			{
-				Physics.IgnoreCollision(rocket.collider,collider);// avoid collision with aircraft
+				Physics.IgnoreCollision(rocket.collider,ignoredCollider);// avoid collision with aircraft
 			}
 
 			rocket.BroadcastMessage("SetSide",mySide,SendMessageOptions.DontRequireReceiver);
