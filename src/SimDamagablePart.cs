@@ -121,7 +121,7 @@ public class SimDamagablePart : MonoBehaviour {
               {
                 return;    
               }
-                float damageSpeed = 0;
+                float damageSpeed;
                 // The aircraft body breaks above 10 units per second of impact speed; any other
                 // part such as wheels tolerates up to 100.
                 if (thisGo.tag == Utils.tagMyAircraftBody)

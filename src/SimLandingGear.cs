@@ -15,10 +15,9 @@ private float animationSpeed = 2.5f;
 public GameObject[] gearGOs;
 
 void Start() {
-	TouchReceiver btnGear = null;
 	// This throws if no object carries the tag, because FindGameObjectWithTag returns null before
 	// GetComponent is called.
-	btnGear = GameObject.FindGameObjectWithTag("uiControlGear").GetComponent<TouchReceiver>();
+	TouchReceiver btnGear = GameObject.FindGameObjectWithTag("uiControlGear").GetComponent<TouchReceiver>();
 	if (btnGear) {btnGear.touchEventTarget = gameObject;}	
 }
 	
