@@ -15,7 +15,6 @@ public class SimHeliDamage : MonoBehaviour {
     public bool test;
     void Damage(Vector2 vDamage)
     {
-        float damageDelt = vDamage.x;
         float damageSide = vDamage.y;
         // Friendly fire is ignored here just as in the damage part.
         if (damageSide == simDamagable.mySide)

@@ -23,7 +23,6 @@ public class SimPlaneDamage : MonoBehaviour
     }
     void Damage(Vector2 vDamage)
     {
-        float damageDelt  = vDamage.x;
         float damageSide = vDamage.y;
         if (damageSide == simDamagable.mySide)
         {
