@@ -11,10 +11,10 @@ public class ShowFlightData : MonoBehaviour
         // those passes.
         if (seaLevel == null)
         {
-            GameObject tSeaLevel = GameObject.FindGameObjectWithTag("SeaLevel");
-            if (tSeaLevel)
+            GameObject goSeaLevel = GameObject.FindGameObjectWithTag("SeaLevel");
+            if (goSeaLevel)
             {
-                seaLevel = tSeaLevel.transform;
+                seaLevel = goSeaLevel.transform;
             }
         }
         else
