@@ -29,12 +29,12 @@ public class PolarCurveModifier : MonoBehaviour {
     /// entry 17 plus 0.4 of entry 18.
     /// </summary>
     private float getPoint(float speed, float[] data) {
-        float X = Mathf.CeilToInt(speed) - 1;
-        float Y = Mathf.CeilToInt(speed);
-        float Y0 = lookUp((int) X, data);
-        float Y1 = lookUp((int) Y, data);
+        float X0 = Mathf.CeilToInt(speed) - 1;
+        float X1 = Mathf.CeilToInt(speed);
+        float Y0 = lookUp((int) X0, data);
+        float Y1 = lookUp((int) X1, data);
         float m = Y1 - Y0;
-        float C = Y0 - m * X;
+        float C = Y0 - m * X0;
         return (m * speed + C);
     }
     private float getClOffset(float speed){

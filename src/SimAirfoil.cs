@@ -126,12 +126,12 @@ public class SimAirfoil : MonoBehaviour{
     float getPoint(float alpha, float[] data){
         // Interpolates between whole degrees ceil(alpha)-1 and ceil(alpha); 3.25 gives 0.75 of
         // entry 3 and 0.25 of entry 4.
-        float X = Mathf.CeilToInt(alpha) - 1;
-        float Y = Mathf.CeilToInt(alpha);
-        float Y0 = lookUp((int) X, data);
-        float Y1 = lookUp((int) Y, data);
+        float X0 = Mathf.CeilToInt(alpha) - 1;
+        float X1 = Mathf.CeilToInt(alpha);
+        float Y0 = lookUp((int) X0, data);
+        float Y1 = lookUp((int) X1, data);
         float m = Y1 - Y0;
-        float C = Y0 - m * X;
+        float C = Y0 - m * X0;
         return (m * alpha + C);
     }
     public void setCd(float[] cd){
