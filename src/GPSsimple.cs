@@ -31,7 +31,7 @@ public class GPSsimple : MonoBehaviour
     void Start()
     {
         InvokeRepeating("SlowUpdate", 0, updatePeriod);
-        t = base.transform;
+        t = transform;
 
         // a Dummy object to calculate BRG.
         brgLooker = new GameObject().transform;
