@@ -32,7 +32,7 @@ public class CombatTests : GameTest
 		return new List<Object>(Object.FindObjectsOfType(typeof(T))).FindAll(o => match((T)o)).Count;
 	}
 
-	// ---------- job 15: weapons ----------
+	// ---------- weapons ----------
 
 	[Fact]
 	public void FireFiresTheCurrentWeaponAndTheWeaponButtonCyclesIt()
@@ -111,7 +111,7 @@ public class CombatTests : GameTest
 		}
 	}
 
-	// ---------- job 16: damage ----------
+	// ---------- damage ----------
 
 	[Fact]
 	public void HitsFromTheOtherSideTakeHealthAndAPartAtZeroExplodesTurnsToRuinAndReports()
@@ -199,7 +199,7 @@ public class CombatTests : GameTest
 		}
 	}
 
-	// ---------- job 17: AI ----------
+	// ---------- AI ----------
 
 	[Fact]
 	public void EscortFollowsThePlayerAndEnemyGunnersWakeAndFireWhenItEntersTheirArea()

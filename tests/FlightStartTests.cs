@@ -58,7 +58,6 @@ public class FlightStartTests : GameTest
 
 	static GameObject Player() { return GameObject.FindGameObjectWithTag(Utils.tagPlayer); }
 
-	// Job 9
 	[Fact]
 	public void OfflineStartLoadsColliderMissionTerrainThenSpawnsAtFirstFreeSpot()
 	{
@@ -106,7 +105,6 @@ public class FlightStartTests : GameTest
 		Assert.Equal(Utils.msgFailedToObtainClearance, PlayerPrefs.GetString(Utils.keyReturnMessage));
 	}
 
-	// Job 10
 	[Fact]
 	public void OnlineStartCreatesRoomWhenNoneHasSpaceMakesWindAndSpawnsThroughPhoton()
 	{
@@ -234,7 +232,6 @@ public class FlightStartTests : GameTest
 		Assert.False(gear.activeSelf);
 	}
 
-	// Job 20
 	[Fact]
 	public void PauseFreezesTimeAfterCameraMoveResumesAndEndGameReturnsToMissions()
 	{
@@ -326,7 +323,6 @@ public class FlightStartTests : GameTest
 		Assert.True(radio.totalTime > 0);
 	}
 
-	// Job 25
 	[Fact]
 	public void WinchPullsGliderAlongRunwayAndReleasesItInTheAir()
 	{

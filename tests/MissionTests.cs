@@ -50,7 +50,7 @@ public class MissionTests : GameTest
 
 	static bool Shown(string tag) { return GameObject.FindGameObjectWithTag(tag) != null; }
 
-	// ---------- job 18: missions ----------
+	// ---------- missions ----------
 
 	[Fact]
 	public void MissionOneLiftsTheTroopsToTheLandingZoneAndHomeThenCompletesAndUnlocksMissionTwo()
@@ -92,7 +92,7 @@ public class MissionTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt(Utils.keyMissionLock + 2, 1));
 	}
 
-	// ---------- job 19: sling load ----------
+	// ---------- sling load ----------
 
 	[Fact]
 	public void TheHookPulledToTheCargoCarriesItToTheDropOffZoneReleasesItAndCannotRehookFor30s()
